@@ -89,10 +89,8 @@ public class SMenuPhotoGame : MonoBehaviour {
 			random = 0;
 		} else {					
 			int[] randoms = dataLevel.getSpriteBirdRarity(rarity);
-			// Range on ints excludes the upper bound. The first element of the rarity table is the
-			// lowest index; the result runs up to the table's length minus one, and that index is
-			// used in the bird arrays.
-			random = UnityEngine.Random.Range (randoms[0], randoms.Length);		
+			// One entry of the rarity table, used as the index in the bird arrays.
+			random = randoms[UnityEngine.Random.Range (0, randoms.Length)];		
 		}
 		switch (type) {
 		case TypeBird.TB_PAJARITO:

@@ -155,7 +155,7 @@ public class SPlayGame : MonoBehaviour {
 		}
 
 		//SI ES EL PRIMER MUNDO
-		if (m_PermanentVariables.world == WorldType.WT_DESERT && m_PermanentVariables.gameFinish == false) {
+		if (m_PermanentVariables.world == WorldType.WT_POCOYOWORLD && m_PermanentVariables.gameFinish == false) {
 			//CARGAR PREFERENCIAS
 			loadPreferences();
 			m_BackButton.SetActive(false);
@@ -713,7 +713,7 @@ public class SPlayGame : MonoBehaviour {
 	 * GESTIONAR EVENTOS DE ENTRADA Y SALIDA DE TRIGGERS
 	 */
 	public void OnTriggerEvent(CollisionType type,TypePrefabCreate typePrefab) {
-		if (type == CollisionType.Create) {
+		if (type == CollisionType.Appear) {
 			if(typePrefab == TypePrefabCreate.TPC_TERRAIN) {
 				instantiatePrefab();
 			}
@@ -756,7 +756,7 @@ public class SPlayGame : MonoBehaviour {
 			float time = 0.0f;
 			// The first world descends for the whole upgraded flight time. Later worlds only
 			// descend for what was left when the previous world ended.
-			if (m_PermanentVariables.world == WorldType.WT_DESERT && m_PermanentVariables.gameFinish == false) {
+			if (m_PermanentVariables.world == WorldType.WT_POCOYOWORLD && m_PermanentVariables.gameFinish == false) {
 				time = m_PermanentVariables.weightUpgrade;
 			}
 			else {
