@@ -111,8 +111,8 @@ public class Carousel : MonoBehaviour
 
 	private void moveCarousel(CarouselSide side)
 	{
-		if(((side == CarouselSide.CS_RIGHT && m_CenterElement < m_Ballons.Length) || 
-		    (side == CarouselSide.CS_LEFT && m_CenterElement > 1)))
+		if(((side == CarouselSide.CS_RIGHT && m_CenterElement > 1) || 
+		    (side == CarouselSide.CS_LEFT && m_CenterElement < m_Ballons.Length)))
 		{
 		m_CenterElement = m_CenterElement + (int)side;
 

@@ -193,7 +193,8 @@ public class SWorkShop : MonoBehaviour
 	{
 		m_MenuPhotoBack.SetActive(false);
 		m_MenuPhoto.GetComponent<SMenuPhotoGame>().disappearWorkshop();
-		Invoke("continueTutorial", 0.6f);
+		if(SPermanentGameVariables.GetInstance().tutorial > 0)
+			Invoke("continueTutorial", 0.6f);
 	}
 
 	public void continueTutorial()
