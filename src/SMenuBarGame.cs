@@ -55,12 +55,12 @@ public class SMenuBarGame : MonoBehaviour {
 			int startMeters = m_Variables.getDistanceBalloon();
 			int division = 0;
 			// The world index is record / world length, with 900 added for every world except the
-			// first. Example: prefab 100, 10 prefabs, record 2500 in the forest gives
-			// (2500+900)/1000 = 3.
-			if (SPermanentGameVariables.GetInstance ().world == WorldType.WT_POCOYOWORLD) {
+			// first, less the five worlds of the first pass once the game is finished. Example:
+			// prefab 100, 10 prefabs, record 2500 in the forest gives (2500+900)/1000 = 3.
+			if (SPermanentGameVariables.GetInstance ().world == WorldType.WT_POCOYOWORLD && !SPermanentGameVariables.GetInstance ().gameFinish) {
 				division = distance / (m_SizePrefab * m_NumPrefabs);
 			} else {
-				division = (distance + 900) / (m_SizePrefab * m_NumPrefabs);
+				division = (distance + 900) / (m_SizePrefab * m_NumPrefabs) - (SPermanentGameVariables.GetInstance ().gameFinish ? 5 : 0);
 			}
 			int distanceToRecord = distance - startMeters;
 

@@ -1371,7 +1371,7 @@ public class SPlayGame : MonoBehaviour {
 			}
 			int numberSubs = m_ScriptMenuSubstract.getNumberToSubstract();
 			// A value below zero is also treated as finished, but only an exact 0 is scored as
-			// right. In this branch the substracts counter goes up even for an overshoot.
+			// right.
 			if(numberSubs <=0) {
 				if (m_PermanentVariables.tutorial > 0 && m_Tutorial.GetComponent<STutorial>().isActivePlayGame()) {
 					//TUTORIAL MODE
@@ -1397,11 +1397,11 @@ public class SPlayGame : MonoBehaviour {
 					/*LAUNCH SUBSTRACT RESULT RIGHT - SABE RESTAR**********************/
 					m_State = GameState.GS_IDLE;
 					m_InvokeManager.invokeMethod(this.gameObject,"substractDisappear",m_VariablesGame.m_TimeMenuSubstractDissapear);
-					//ACTUALIZAR PUNTUACIÓN PARA LA FINAL
-					m_PermanentVariables.substracts ++;
 					m_ScriptMenuSubstract.interactableButtons(false);
 
 					if(numberSubs == 0) {
+						//ACTUALIZAR PUNTUACIÓN PARA LA FINAL
+						m_PermanentVariables.substracts ++;
 						// On a correct answer the descent pauses until the next subtraction
 						// resumes it in substractAppear. The balloon does not lose height during
 						// photos.
@@ -1413,6 +1413,7 @@ public class SPlayGame : MonoBehaviour {
 						m_SoundManager.playSoundFX(TypeSound.TS_SUB_OK);
 					}
 					else {
+						m_ScriptMenuSubstract.changeColorBags(Color.red);
 						m_ScriptMenuSubstract.setSprite(SMenuSubstractGame.TypeSprite.TS_POCOYO_SADNESS);
 						//ANIMACION TEXTO KO
 						m_ScriptMenuSubstract.showMessageResult(false);

@@ -128,9 +128,9 @@ public class STutorial : MonoBehaviour
             }
 
             float down = sizeObject.y - sizeObject.height / 2;
-            // Computed as m_Height/2 - down, unlike the top box, so the bottom box is taller than
-            // the gap below the target whenever down is not minus the half height.
-            float heightDown = m_Height/2 - down;
+            // Bottom box height is the distance from the target's bottom edge to the screen's
+            // bottom edge.
+            float heightDown = down + m_Height/2;
             if (heightDown <= 0)
             {
                 m_BoxDown.SetActive(false);
