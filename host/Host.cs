@@ -17,34 +17,21 @@ public static class Host
 {
     public static void Main(string[] args)
     {
-        string scene = "Intro";
-        int? seed = null;
-        for (int i = 0; i + 1 < args.Length; i += 2)
-        {
-            if (args[i] == "--scene")
-                scene = args[i + 1];
-            else if (args[i] == "--seed")
-                seed = int.Parse(args[i + 1]);
-        }
-        Start(scene, seed);
-        string line;
-        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
-        {
-            string answer = Command(line);
-            if (answer == null)
-                break;
+        int i = Array.IndexOf(args, "--scene"), s = Array.IndexOf(args, "--seed");
+        Start(i >= 0 ? args[i + 1] : "Intro", s >= 0 ? int.Parse(args[s + 1]) : (int?)null);
+        string line, answer;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && (answer = Command(line)) != null)
             if (answer.Length > 0)
                 Console.WriteLine(answer);
-        }
     }
 
-    /// <summary>
-    /// Resets the engine, registers the scenes and loads Intro. Another scene is loaded once Intro
-    /// has booted the game (profile and managers) and opened the main menu.
-    /// </summary>
+    // As a process start: resets the engine and the profile in memory, registers the scenes and loads
+    // Intro; another scene is loaded once Intro has booted the game (profile, managers) and opened the
+    // main menu.
     public static void Start(string scene = "Intro", int? seed = null)
     {
         Engine.Reset();
+        new SGamePackageSave().setSave(new SGamePackageSave());
         Scenes.RegisterAll();
         if (seed.HasValue)
             UnityEngine.Random.InitState(seed.Value);
@@ -55,33 +42,31 @@ public static class Host
             SceneManager.LoadScene(scene);
     }
 
-    /// <summary>
-    /// Runs one command; input commands take one frame. Gives what to print ("" for nothing), or
-    /// null for quit.
-    /// </summary>
+    // Runs one command (an input takes one frame); gives what to print, or null for quit.
     public static string Command(string line)
     {
         string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0)
-            return string.Empty;
         float x, y;
-        switch (a[0] + (a.Length > 1 ? string.Empty : "!"))
+        KeyCode key;
+        switch (a.Length == 0 ? "" : a[0] + (a.Length > 1 ? "" : "!"))
         {
+            case "":
+                return "";
             case "wait":
                 Engine.Run(Number(a[1]));
-                return string.Empty;
+                return "";
             case "show!":
                 return Show();
             case "quit!":
                 return null;
             case "click":
-                Button button = Find(a[1], o => o.GetComponent<Button>() != null && Pressable(o.GetComponent<Button>()))?.GetComponent<Button>();
+                Button button = Find<Button>(a[1]);
                 if (button == null)
                     return "no button " + a[1] + " can be pressed";
                 button.onClick.Invoke();
                 break;
             case "toggle":
-                Toggle toggle = Find(a[1], o => o.GetComponent<Toggle>() != null && Pressable(o.GetComponent<Toggle>()))?.GetComponent<Toggle>();
+                Toggle toggle = Find<Toggle>(a[1]);
                 if (toggle == null || a.Length < 3)
                     return "no toggle " + a[1] + " can be pressed";
                 toggle.isOn = a[2] == "on";
@@ -89,20 +74,19 @@ public static class Host
             case "tap":
                 if (a.Length > 2 && float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
                     && float.TryParse(a[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
-                {
                     Engine.Tap(new Vector2(x, y));
-                    break;
+                else
+                {
+                    GameObject target = Find(a[1], Visible) ?? Find(a[1], o => true);
+                    if (target == null)
+                        return "nothing named " + a[1];
+                    Engine.Tap(ScreenPoint(target));
+                    Button tapped = target.GetComponent<Button>();
+                    if (tapped != null && Pressable(tapped))
+                        tapped.onClick.Invoke();
                 }
-                GameObject target = Find(a[1], Visible) ?? Find(a[1], o => true);
-                if (target == null)
-                    return "nothing named " + a[1];
-                Engine.Tap(ScreenPoint(target));
-                Button tapped = target.GetComponent<Button>();
-                if (tapped != null && Pressable(tapped))
-                    tapped.onClick.Invoke();
                 break;
             case "key":
-                KeyCode key;
                 if (!Enum.TryParse(a[1], true, out key))
                     return "no key " + a[1];
                 Engine.PressKey(key);
@@ -117,44 +101,44 @@ public static class Host
                 return "unknown command: " + line;
         }
         Engine.Step();
-        return string.Empty;
+        return "";
     }
 
-    /// <summary>The loaded scene and what a player sees: texts, buttons, toggles, open popups, music.</summary>
+    // The loaded scene and what a player sees: texts, buttons (their texts, or their sprite) and
+    // whether they can be pressed, toggles, birds and objects with their screen point, open popups,
+    // the music playing.
     public static string Show()
     {
-        StringBuilder text = new StringBuilder("scene " + Engine.CurrentScene + "\n");
-        foreach (GameObject go in Engine.Objects.ToArray())
+        StringBuilder text = new StringBuilder("scene " + Engine.CurrentScene);
+        foreach (GameObject go in Engine.Objects.Where(Visible))
         {
-            if (!Visible(go))
-                continue;
-            Button button = go.GetComponent<Button>();
-            Toggle toggle = go.GetComponent<Toggle>();
+            Selectable selectable = go.GetComponent<Selectable>();
             Text label = go.GetComponent<Text>();
+            Image image = go.GetComponent<Image>();
             SPopups popup = go.GetComponent<SPopups>();
             string texts = string.Join(" / ", go.GetComponentsInChildren<Text>().Where(t => t.text.Length > 0).Select(t => t.text));
-            Image image = go.GetComponent<Image>();
             if (texts.Length == 0 && image != null && image.sprite != null)
                 texts = image.sprite.name;
-            if (button != null)
-                text.AppendLine("  button " + go.name + " [" + texts + "] " + (Pressable(button) ? "pressable" : "locked"));
-            else if (toggle != null)
-                text.AppendLine("  toggle " + go.name + " [" + texts + "] " + (toggle.isOn ? "on" : "off"));
-            else if (label != null && label.text.Length > 0 && !InSelectable(go))
-                text.AppendLine("  " + go.name + ": " + label.text);
+            if (selectable is Toggle)
+                text.Append("\n  toggle " + go.name + " [" + texts + "] " + (((Toggle)selectable).isOn ? "on" : "off"));
+            else if (selectable != null)
+                text.Append("\n  button " + go.name + " [" + texts + "] " + (Pressable(selectable) ? "pressable" : "locked"));
+            else if (label != null && label.text.Length > 0 && !InSelectable(go.transform.parent))
+                text.Append("\n  " + go.name + ": " + label.text);
             if (go.layer == LayerMask.NameToLayer("birds") || go.GetComponent<Renderer>() != null || go.GetComponent<EventTrigger>() != null)
             {
                 Vector3 p = ScreenPoint(go);
-                text.AppendLine("  " + (go.layer == 8 ? "bird " : "object ") + go.name + " at " + (int)p.x + " " + (int)p.y
-                    + (go.transform.localScale == Vector3.one ? string.Empty : " scale " + go.transform.localScale.x.ToString("0.##")));
+                float scale = go.transform.localScale.x;
+                text.Append("\n  " + (go.layer == 8 ? "bird " : "object ") + go.name + " at " + (int)p.x + " " + (int)p.y
+                    + (scale == 1f ? "" : " scale " + scale.ToString("0.##", CultureInfo.InvariantCulture)));
             }
-            if (popup != null && popup.m_Popup != null && Visible(popup.m_Popup))
-                text.AppendLine("  popup " + go.name + " open");
+            if (popup != null && Visible(popup.m_Popup))
+                text.Append("\n  popup " + go.name + " open");
         }
-        foreach (AudioSource source in Engine.Objects.SelectMany(o => o.GetComponents<AudioSource>()))
-            if (source.loop && source.isPlaying && source.clip != null)
-                text.AppendLine("  music " + source.clip.name);
-        return text.ToString().TrimEnd();
+        foreach (AudioSource music in Engine.Objects.SelectMany(o => o.GetComponents<AudioSource>()))
+            if (music.loop && music.isPlaying && music.clip != null)
+                text.Append("\n  music " + music.clip.name);
+        return text.ToString();
     }
 
     static float Number(string s)
@@ -162,40 +146,35 @@ public static class Host
         return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>The first active object of that name (or its clone) that passes the test.</summary>
+    // The first active object of that name (or its clone) that passes the test.
     static GameObject Find(string name, Func<GameObject, bool> test)
     {
         return Engine.Objects.FirstOrDefault(o => (o.name == name || o.name == name + "(Clone)") && o.activeInHierarchy && test(o));
     }
 
-    static bool InSelectable(GameObject go)
+    static bool InSelectable(Transform t)
     {
-        for (Transform t = go.transform.parent; t != null; t = t.parent)
-            if (t.GetComponent<Button>() != null || t.GetComponent<Toggle>() != null)
-                return true;
-        return false;
+        return t != null && (t.GetComponent<Selectable>() != null || InSelectable(t.parent));
     }
 
-    /// <summary>
-    /// Where the object shows on screen, in pixels (z: depth in front of the camera). An overlay
-    /// canvas (scale 1) is in pixels already; anything else goes through the main camera.
-    /// </summary>
+    static T Find<T>(string name) where T : Selectable
+    {
+        GameObject go = Find(name, o => o.GetComponent<T>() != null && Pressable(o.GetComponent<T>()));
+        return go == null ? null : go.GetComponent<T>();
+    }
+
+    // Where the object shows, in screen pixels (z: depth before the camera): an overlay canvas
+    // (scale 1) is in pixels already; anything else goes through the main camera.
     public static Vector3 ScreenPoint(GameObject go)
     {
-        Transform root = go.transform;
-        while (root.parent != null)
-            root = root.parent;
-        Vector3 position = go.transform.position;
+        Transform root = go.transform.root;
         if (root.GetComponent<Canvas>() != null && root.localScale.x == 1f)
-            return position;
-        Vector3 view = Camera.main.WorldToViewportPoint(position);
+            return go.transform.position;
+        Vector3 view = Camera.main.WorldToViewportPoint(go.transform.position);
         return new Vector3(view.x * Screen.width, view.y * Screen.height, view.z);
     }
 
-    /// <summary>
-    /// Active, not scaled to nothing, not in a hidden canvas group, and on screen (or in a scroll
-    /// view, where the player scrolls to it).
-    /// </summary>
+    // Active, not scaled to nothing nor in a hidden canvas group, and on screen (or in a scroll view).
     static bool Visible(GameObject go)
     {
         if (!go.activeInHierarchy)
@@ -214,14 +193,6 @@ public static class Host
 
     static bool Pressable(Selectable selectable)
     {
-        if (!Visible(selectable.gameObject) || !selectable.enabled || !selectable.interactable)
-            return false;
-        for (Transform t = selectable.transform; t != null; t = t.parent)
-        {
-            CanvasGroup group = t.GetComponent<CanvasGroup>();
-            if (group != null && (!group.interactable || !group.blocksRaycasts))
-                return false;
-        }
-        return true;
+        return Visible(selectable.gameObject) && selectable.enabled && selectable.IsInteractable();
     }
 }

@@ -1,8 +1,9 @@
 /*
- * The game's scenes, built in code as Unity would load them: each builder creates just the objects,
+ * The game's scenes, built in code as Unity would load them: each builder makes just the objects,
  * components, field values and button wiring that the scripts look up or that a player presses.
- * Menu canvases sit in front of their camera (screen space - camera); the flight's canvas is in
- * screen pixels (overlay), as SPlayGame compares the back button's position with the touch.
+ * Menu canvases stand in front of their camera (screen space - camera, as the tutorial's boxes are
+ * placed through WorldToViewportPoint); a flight's canvas is in pixels (overlay), as SPlayGame
+ * compares the back button's position with the touch.
  */
 using System;
 using System.Collections.Generic;
@@ -34,9 +35,7 @@ public static class Scenes
         Engine.RegisterScene("Components", Components);
     }
 
-    // ---------------------------------------------------------------- helpers
-
-    public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
+    static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
     {
         GameObject go = new GameObject(name);
         if (parent != null)
@@ -46,98 +45,83 @@ public static class Scenes
         return go;
     }
 
-    public static GameObject UI(string name, GameObject parent, float x, float y, float w, float h)
+    static GameObject UI(string name, GameObject parent, float x, float y, float w, float h)
     {
         GameObject go = Obj(name, parent, x, y);
-        RectTransform rect = go.GetComponent<RectTransform>();
-        if (rect == null)
-            rect = go.AddComponent<RectTransform>();
-        rect.sizeDelta = new Vector2(w, h);
+        go.AddComponent<RectTransform>().sizeDelta = new Vector2(w, h);
         return go;
     }
 
-    public static Image Img(string name, GameObject parent, float x, float y, float w, float h, Sprite sprite = null)
+    static GameObject Img(string name, GameObject parent, float x, float y, float w, float h)
     {
-        Image image = UI(name, parent, x, y, w, h).AddComponent<Image>();
-        image.sprite = sprite;
-        return image;
+        return UI(name, parent, x, y, w, h).AddComponent<Image>().gameObject;
     }
 
-    /// <summary>A Text; with a key, an STranslation that fills it.</summary>
-    public static Text Txt(string name, GameObject parent, float x, float y, string key = null)
+    // A Text; with a key (string.Empty for one set later), an STranslation that fills it.
+    static Text Txt(string name, GameObject parent, float x, float y, string key = null)
     {
         Text text = UI(name, parent, x, y, 300, 60).AddComponent<Text>();
-        text.text = string.Empty;
         if (key != null)
             text.gameObject.AddComponent<STranslation>().m_NameProperty = key;
         return text;
     }
 
-    public static Button Btn(string name, GameObject parent, float x, float y, UnityAction click, string key = null, float w = 200, float h = 80)
+    static Button Btn(string name, GameObject parent, float x, float y, UnityAction click, string key = null, float w = 200, float h = 80)
     {
-        GameObject go = Img(name, parent, x, y, w, h).gameObject;
-        Button button = go.AddComponent<Button>();
+        Button button = Img(name, parent, x, y, w, h).AddComponent<Button>();
         if (click != null)
             button.onClick.AddListener(click);
         if (key != null)
-            Txt(name + "Label", go, 0, 0, key);
+            Txt(name + "Label", button.gameObject, 0, 0, key);
         return button;
     }
 
-    static Sprite[] Sprites(string prefix, int count, int from = 0)
+    static Sprite[] Sprites(string prefix, int count)
     {
-        return Enumerable.Range(from, count).Select(i => new Sprite(prefix + i)).ToArray();
+        return Enumerable.Range(0, count).Select(i => new Sprite(prefix + i)).ToArray();
     }
 
-    static Camera MainCamera(float x, float y, float z)
+    static Camera MainCamera(float x = 0, float y = 0)
     {
-        GameObject go = Obj("Main Camera", null, x, y, z);
-        go.tag = "MainCamera";
-        return go.AddComponent<Camera>();
+        GameObject camera = Obj("Main Camera", null, x, y, -10);
+        camera.tag = "MainCamera";
+        return camera.AddComponent<Camera>();
     }
 
-    /// <summary>
-    /// A camera and a canvas W x H. Overlay: the canvas is in pixels. Otherwise it stands 10 units
-    /// in front of the camera, scaled to fill its view, so WorldToViewportPoint maps it to the screen.
-    /// </summary>
-    static GameObject Canvas(bool overlay)
+    // The main camera and a canvas: in pixels (overlay), or 10 units before the camera, filling its view.
+    static GameObject Canvas(bool overlay, float cameraX = 0, float cameraY = 0)
     {
-        Camera camera = MainCamera(0, 0, -10);
+        float scale = 2 * 10 * Mathf.Tan(MainCamera(cameraX, cameraY).fieldOfView * Mathf.Deg2Rad / 2) / H;
         GameObject canvas = UI("Canvas", null, 0, 0, W, H);
         canvas.AddComponent<Canvas>();
         if (overlay)
             canvas.transform.position = new Vector3(W / 2, H / 2, 0);
         else
-        {
-            float scale = 2 * 10 * Mathf.Tan(camera.fieldOfView * Mathf.Deg2Rad / 2) / H;
-            canvas.transform.localScale = new Vector3(scale, scale, scale);
-        }
+            canvas.transform.localScale = Vector3.one * scale;
         return canvas;
     }
 
-    /// <summary>A prefab made once (until the engine is reset), registered with Resources under a path.</summary>
+    // A prefab made once (until the engine is reset); with resource, Resources.Load finds it by its key.
     static GameObject Prefab(string key, Func<GameObject> make, bool resource = false)
     {
         GameObject prefab;
         if (!m_Prefabs.TryGetValue(key, out prefab) || prefab == null)
         {
-            prefab = Engine.MakePrefab(make());
-            m_Prefabs[key] = prefab;
+            m_Prefabs[key] = prefab = Engine.MakePrefab(make());
             if (resource)
                 Engine.RegisterResource(key, prefab);
         }
         return prefab;
     }
 
-    /// <summary>SPopups with a fade image and a popup holding a message and buttons (name, answer).</summary>
+    // SPopups: a fade image and a popup with its message and buttons ("Yes" answers 1, the others 0).
     static SPopups Popup(GameObject canvas, string name, string key, params string[] buttons)
     {
         GameObject root = UI(name, canvas, 0, 0, W, H);
         SPopups popup = root.AddComponent<SPopups>();
-        popup.m_ImgFade = Img(name + "Fade", root, 0, 0, W, H).gameObject;
-        popup.m_Popup = Img(name + "Box", root, 0, 0, 700, 450).gameObject;
-        if (key != null)
-            Txt(name + "Message", popup.m_Popup, 0, 120, key);
+        popup.m_ImgFade = Img(name + "Fade", root, 0, 0, W, H);
+        popup.m_Popup = Img(name + "Box", root, 0, 0, 700, 450);
+        Txt(name + "Message", popup.m_Popup, 0, 120, key);
         for (int i = 0; i < buttons.Length; i++)
         {
             int answer = buttons[i] == "Yes" ? 1 : 0;
@@ -146,47 +130,46 @@ public static class Scenes
         return popup;
     }
 
-    /// <summary>The tutorial overlay: four boxes, the text, exit and next; the parts start hidden.</summary>
+    // The tutorial overlay: four boxes, the text in its bubble, exit and next; the parts start hidden.
     static GameObject Tutorial(GameObject canvas, bool active)
     {
         GameObject root = UI("Tutorial", canvas, 0, 0, W, H);
         STutorial tutorial = root.AddComponent<STutorial>();
-        tutorial.m_BoxLeft = Img("BoxLeft", root, 0, 0, 0, 0).gameObject;
-        tutorial.m_BoxUp = Img("BoxUp", root, 0, 0, 0, 0).gameObject;
-        tutorial.m_BoxRight = Img("BoxRight", root, 0, 0, 0, 0).gameObject;
-        tutorial.m_BoxDown = Img("BoxDown", root, 0, 0, 0, 0).gameObject;
-        tutorial.m_Text = Img("TutorialBubble", root, 0, 220, 800, 160).gameObject;
+        GameObject[] parts = {
+            tutorial.m_BoxLeft = Img("BoxLeft", root, 0, 0, 0, 0), tutorial.m_BoxUp = Img("BoxUp", root, 0, 0, 0, 0),
+            tutorial.m_BoxRight = Img("BoxRight", root, 0, 0, 0, 0), tutorial.m_BoxDown = Img("BoxDown", root, 0, 0, 0, 0),
+            tutorial.m_Text = Img("TutorialBubble", root, 0, 220, 800, 160),
+            tutorial.m_Exit = Btn("Exit", root, -W / 2 + 100, H / 2 - 60, tutorial.exit, "exit").gameObject,
+            tutorial.m_NextStepTouchable = Btn("Next", root, W / 2 - 120, -H / 2 + 60, tutorial.btnNextStep).gameObject };
         Txt("TutorialText", tutorial.m_Text, 0, 0, string.Empty);
-        tutorial.m_Exit = Btn("Exit", root, -W / 2 + 100, H / 2 - 60, tutorial.exit, "exit").gameObject;
-        tutorial.m_NextStepTouchable = Btn("Next", root, W / 2 - 120, -H / 2 + 60, tutorial.btnNextStep).gameObject;
-        foreach (GameObject part in new[] { tutorial.m_BoxLeft, tutorial.m_BoxUp, tutorial.m_BoxRight, tutorial.m_BoxDown,
-            tutorial.m_Text, tutorial.m_Exit, tutorial.m_NextStepTouchable })
+        foreach (GameObject part in parts)
             part.SetActive(false);
         root.SetActive(active);
         return root;
     }
 
-    /// <summary>The photo menu: polaroid and photo; in a flight also flash, double photos, particles and birds.</summary>
+    // The photo menu: polaroid and photo; in a flight also flash, double photos, particles and the birds.
     static SMenuPhotoGame PhotoMenu(GameObject canvas, bool flight)
     {
         GameObject root = UI("PhotoMenu", canvas, 0, 0, 600, 500);
         SMenuPhotoGame menu = root.AddComponent<SMenuPhotoGame>();
-        menu.m_Polaroid = Img("Polaroid", root, 0, 0, 600, 500).gameObject;
+        menu.m_Polaroid = Img("Polaroid", root, 0, 0, 600, 500);
         menu.m_Photo = PhotoSlot("Photo", menu.m_Polaroid, 0);
-        menu.m_SpritePocoyoWorld = Sprites("world0_", 2);
-        menu.m_SpriteIslands = Sprites("world1_", 2);
-        menu.m_SpriteForest = Sprites("world2_", 2);
-        menu.m_SpriteDesert = Sprites("world3_", 2);
-        menu.m_SpriteSnow = Sprites("world4_", 2);
+        Sprite[][] worlds = Enumerable.Range(0, 5).Select(w => Sprites("world" + w + "_", 2)).ToArray();
+        menu.m_SpritePocoyoWorld = worlds[0];
+        menu.m_SpriteIslands = worlds[1];
+        menu.m_SpriteForest = worlds[2];
+        menu.m_SpriteDesert = worlds[3];
+        menu.m_SpriteSnow = worlds[4];
         if (!flight)
             return menu;
-        menu.m_Background = Img("Flash", root, 0, 0, W, H);
+        menu.m_Background = Img("Flash", root, 0, 0, W, H).GetComponent<Image>();
         menu.m_Background.transform.SetAsFirstSibling();
         menu.m_DoublePhoto1 = PhotoSlot("Photo1", menu.m_Polaroid, -140);
         menu.m_DoublePhoto2 = PhotoSlot("Photo2", menu.m_Polaroid, 140);
         menu.m_ParticleStarsRarity1 = Obj("StarsRarity1", root).AddComponent<ParticleSystem>();
         menu.m_ParticleStarsRarity2 = Obj("StarsRarity2", root).AddComponent<ParticleSystem>();
-        Func<int, Sprite[]> birds = from => Enumerable.Range(from, 10).Select(i => Resources.Load<Sprite>("images/PlayGame/Pajaros/" + i)).ToArray();
+        Func<int, Sprite[]> birds = first => Enumerable.Range(first, 10).Select(i => Resources.Load<Sprite>("images/PlayGame/Pajaros/" + i)).ToArray();
         menu.m_SpriteSeagull = birds(1);
         menu.m_SpritePajaroto = birds(11);
         menu.m_SpritePajarito = birds(21);
@@ -202,24 +185,23 @@ public static class Scenes
         return slot;
     }
 
-    static SMapRotate Map(GameObject parent, float x, float y)
+    static SMapRotate Map(GameObject parent, float x)
     {
-        GameObject root = UI("MapRotate", parent, x, y, 400, 400);
+        GameObject root = UI("MapRotate", parent, x, 0, 400, 400);
         SMapRotate map = root.AddComponent<SMapRotate>();
-        map.m_Map = Img("Map", root, 0, 0, 400, 400).gameObject;
-        map.m_Clouds = Img("Clouds", root, 0, 0, 400, 400).gameObject;
-        Image point = Img("Point", root, 0, 180, 10, 10);
-        point.enabled = false;
-        map.m_Points = point.gameObject;
+        map.m_Map = Img("Map", root, 0, 0, 400, 400);
+        map.m_Clouds = Img("Clouds", root, 0, 0, 400, 400);
+        map.m_Points = Img("Point", root, 0, 180, 10, 10);
+        map.m_Points.GetComponent<Image>().enabled = false;
         map.m_SpeedMap = 30f;
         return map;
     }
 
-    // ---------------------------------------------------------------- scenes
-
-    /// <summary>The tuning of the game, kept across loads (it is built by Intro, or alone by the host).</summary>
-    public static SLevelData LevelData()
+    // SIntro, and the game's tuning (SLevelData keeps itself across loads).
+    static void Intro()
     {
+        MainCamera();
+        Obj("Intro").AddComponent<SIntro>();
         SLevelData data = Obj("LevelData").AddComponent<SLevelData>();
         data.m_PowerUpCoins = new[] { 100, 250, 500 };
         data.m_ValuesPowerup = new SLevelData.ImproveValues { velocity = 1, weight = 10, burner = 8, camera = 10 };
@@ -231,21 +213,13 @@ public static class Scenes
         data.m_IAPElements = new[] { 0.99f, 1.99f, 4.99f, 9.99f }.Zip(new[] { 500, 1000, 3000, 10000 },
             (money, coins) => new SLevelData.IAPMoney { money = money, coins = coins }).ToArray();
         int[][] slots = { new[] { 0, 1 }, new[] { 0, 1, 2 }, new[] { 0, 1, 2 }, new[] { 0, 1, 2, 3 }, new[] { 0, 1, 2, 3 } };
-        Vector2[] ranges = { new Vector2(5, 10), new Vector2(6, 13), new Vector2(8, 16), new Vector2(10, 20), new Vector2(12, 25) };
-        data.m_LevelData = slots.Zip(ranges, (s, r) => new SLevelData.levelData { typeBirds = s, numberSubstract = r }).ToArray();
+        int[] lowest = { 5, 6, 8, 10, 12 }, highest = { 10, 13, 16, 20, 25 };
+        data.m_LevelData = slots.Select((s, w) => new SLevelData.levelData { typeBirds = s, numberSubstract = new Vector2(lowest[w], highest[w]) }).ToArray();
         data.m_BirdsCreate = new[] { 0f, 1f, 2f, 3f }.Select(f => new SLevelData.BirdCreate { FirsSec = f, SecondSec = f + 1.5f }).ToArray();
         data.m_BirdsImage = new[] {
             new SLevelData.BirdImage { percentage = 70, velocity = 1f, asset = new[] { 0, 1, 2, 3, 4, 5 } },
             new SLevelData.BirdImage { percentage = 25, velocity = 0.8f, asset = new[] { 6, 7, 8 } },
             new SLevelData.BirdImage { percentage = 5, velocity = 0.6f, asset = new[] { 9 } } };
-        return data;
-    }
-
-    static void Intro()
-    {
-        MainCamera(0, 0, -10);
-        Obj("Intro").AddComponent<SIntro>();
-        LevelData();
     }
 
     static void MainScreen()
@@ -253,23 +227,22 @@ public static class Scenes
         GameObject canvas = Canvas(false);
         SMainScreen screen = Obj("MainScreen").AddComponent<SMainScreen>();
         screen.m_Canvas = canvas.GetComponent<Canvas>();
-        screen.m_LogoSpanish = Img("LogoSpanish", canvas, 0, 200, 600, 200);
-        screen.m_LogoEnglish = Img("LogoEnglish", canvas, 0, 200, 600, 200);
+        screen.m_LogoSpanish = Img("LogoSpanish", canvas, 0, 200, 600, 200).GetComponent<Image>();
+        screen.m_LogoEnglish = Img("LogoEnglish", canvas, 0, 200, 600, 200).GetComponent<Image>();
         screen.m_BtnPlay = Btn("Play", canvas, 0, -60, () => { screen.buttonsDissapear(); screen.play(); }, "play", 300, 120).gameObject;
         screen.m_BtnOptions = Btn("Options", canvas, -300, -250, screen.options, "options").gameObject;
         screen.m_BtnApps = Btn("Apps", canvas, 300, -250, screen.apps, "apps").gameObject;
         screen.m_BtnLanguage = Btn("Language", canvas, W / 2 - 100, H / 2 - 60, screen.language, null, 100, 100).gameObject;
 
         SPopups options = Popup(canvas, "OptionsPopup", "options", "Close");
-        GameObject box = options.m_Popup;
-        Btn("Tutorial", box, -120, 100, screen.tutorial, "tutorial");
-        Btn("Reset", box, 120, 100, screen.resetGame, "reset");
-        string[] links = { "Terms", "Privacy", "", "Facebook", "Twitter", "MoreApps" };
+        Btn("Tutorial", options.m_Popup, -120, 100, screen.tutorial, "tutorial");
+        Btn("Reset", options.m_Popup, 120, 100, screen.resetGame, "reset");
+        string[] links = { "Terms", "Privacy", null, "Facebook", "Twitter", "MoreApps" };   // 2 is Apps' own button
         for (int i = 0; i < links.Length; i++)
         {
             int link = i;
-            if (links[i] != "")
-                Btn(links[i], box, -280 + 112 * (i - (i > 2 ? 1 : 0)), -20, () => screen.links(link), null, 100, 60);
+            if (links[i] != null)
+                Btn(links[i], options.m_Popup, -336 + 112 * i, -20, () => screen.links(link), null, 100, 60);
         }
         screen.m_PopupOptions = options.gameObject;
 
@@ -277,19 +250,17 @@ public static class Scenes
         Btn("Spanish", languages.m_Popup, -120, 0, () => screen.selectLanguage(0));
         Btn("English", languages.m_Popup, 120, 0, () => screen.selectLanguage(1));
         screen.m_PopupLanguages = languages.gameObject;
-
         screen.m_Tutorial = Tutorial(canvas, false);
     }
 
-    static GameObject Skill(GameObject parent, SWorkShop shop, string name, SSkillsGame.Skills kind, float y)
+    static GameObject Skill(GameObject panel, SWorkShop shop, string name, SSkillsGame.Skills kind)
     {
-        GameObject go = Img(name, parent, -400, y, 300, 110).gameObject;
+        GameObject go = Img(name, panel, -400, 300 - 120 * (int)kind, 300, 110);
         SSkillsGame skill = go.AddComponent<SSkillsGame>();
         skill.m_Skill = kind;
         skill.m_ArrayImages = Sprites(name.ToLower(), 4);
         Img("Icon", go, -90, 0, 100, 100);
-        Txt(name + "Name", go, 30, 30, name.ToLower());
-        Txt("Price", Img("PriceBox", go, 60, -25, 120, 50).gameObject, 0, 0);
+        Txt("Price", Img("PriceBox", go, 60, 0, 120, 50), 0, 0);
         go.AddComponent<Button>().onClick.AddListener(() => shop.buyImprove(go));
         return go;
     }
@@ -301,34 +272,35 @@ public static class Scenes
         shop.m_Canvas = canvas.GetComponent<Canvas>();
         shop.m_Money = Txt("Coins", canvas, 0, 320);
 
+        // Three panels under the TogglePanel, shown and hidden through their CanvasGroups.
         GameObject panels = UI("Panels", canvas, 0, -30, W, 600);
         TogglePanel toggles = panels.AddComponent<TogglePanel>();
-        GameObject[] panel = new GameObject[3];
         string[] names = { "Workshop", "Map", "Shop" };
-        for (int i = 0; i < 3; i++)
+        GameObject[] panel = names.Select((n, i) =>
         {
-            panel[i] = UI(names[i] + "Panel", panels, 0, 0, W, 600);
-            CanvasGroup group = panel[i].AddComponent<CanvasGroup>();
+            GameObject p = UI(n + "Panel", panels, 0, 0, W, 600);
+            CanvasGroup group = p.AddComponent<CanvasGroup>();
             group.alpha = i == 0 ? 1 : 0;
             group.interactable = group.blocksRaycasts = i == 0;
-        }
+            return p;
+        }).ToArray();
         toggles.workshopObject = panel[0];
         toggles.mapObject = panel[1];
         toggles.shopObject = panel[2];
 
-        // Workshop panel: the four upgrades.
-        shop.m_SpeedSkill = Skill(panel[0], shop, "Speed", SSkillsGame.Skills.S_VELOCITY, 180);
-        shop.m_WeigthSkill = Skill(panel[0], shop, "Weight", SSkillsGame.Skills.S_WEIGHT, 60);
-        shop.m_BurnerSkill = Skill(panel[0], shop, "Burner", SSkillsGame.Skills.S_BURNER, -60);
-        shop.m_CameraSkill = Skill(panel[0], shop, "Camera", SSkillsGame.Skills.S_CAMERA, -180);
-        // Map panel: the map, and the album that the tutorial's map steps open; then the shop.
-        Map(panel[1], -300, 0);
-        GameObject album = UI("Album", panel[1], 250, 0, 500, 500);
-        GameObject view = UI("AlbumView", album, 0, 0, 500, 500);
+        shop.m_SpeedSkill = Skill(panel[0], shop, "Speed", SSkillsGame.Skills.S_VELOCITY);
+        shop.m_WeigthSkill = Skill(panel[0], shop, "Weight", SSkillsGame.Skills.S_WEIGHT);
+        shop.m_BurnerSkill = Skill(panel[0], shop, "Burner", SSkillsGame.Skills.S_BURNER);
+        shop.m_CameraSkill = Skill(panel[0], shop, "Camera", SSkillsGame.Skills.S_CAMERA);
+
+        // The map panel holds the map and the album that the tutorial's map steps open.
+        Map(panel[1], -300);
+        GameObject view = UI("AlbumView", UI("Album", panel[1], 250, 0, 500, 500), 0, 0, 500, 500);
         view.AddComponent<ScrollRect>();
         shop.m_ContentBirdPictures = UI("AlbumContent", view, -200, 200, 400, 500);
-        shop.m_BirdPicture = Prefab("BirdPicture", () => { GameObject p = Img("BirdPicture", null, 0, 0, 200, 200).gameObject; p.AddComponent<Button>(); return p; });
-        // The store object comes before the four packs.
+        shop.m_BirdPicture = Prefab("BirdPicture", () => Btn("BirdPicture", null, 0, 0, null).gameObject);
+
+        // The shop: the store object comes before the four packs, so the prices are known when they wake.
         GameObject store = Obj("Store", panel[2]);
         Sdkbox.IAP iap = store.AddComponent<Sdkbox.IAP>();
         IAPCallbacks callbacks = store.AddComponent<IAPCallbacks>();
@@ -339,40 +311,35 @@ public static class Scenes
         for (int i = 0; i < 4; i++)
         {
             string name = "Pack" + card.m_ProductName[i].Substring(5);
-            SShopElement element = Btn(name, panel[2], -450 + 300 * i, 50, null, null, 250, 250).gameObject.AddComponent<SShopElement>();
+            Button button = Btn(name, panel[2], -450 + 300 * i, 50, null, null, 250, 250);
+            SShopElement element = button.gameObject.AddComponent<SShopElement>();
             element.m_Tier = (SShopElement.Tier)i;
             element.m_ProductName = card.m_ProductName[i];
-            element.m_Price = Txt(name + "Price", element.gameObject, 0, -80).gameObject;
-            element.m_Coins = Txt(name + "Coins", element.gameObject, 0, 60).gameObject;
-            element.GetComponent<Button>().onClick.AddListener(element.buyTier);
+            element.m_Price = Txt(name + "Price", button.gameObject, 0, -80).gameObject;
+            element.m_Coins = Txt(name + "Coins", button.gameObject, 0, 60).gameObject;
+            button.onClick.AddListener(element.buyTier);
         }
         Btn("Restore", panel[2], -150, -200, callbacks.Restore);
         Btn("Refresh", panel[2], 150, -200, callbacks.Refresh);
 
-        // The tabs act as one toggle group: turning one on turns the others off.
-        Toggle[] tabs = new Toggle[3];
+        // The tabs act as one toggle group; the map tab also takes the tutorial on.
         Action<bool>[] show = { toggles.toggleWorkshop, toggles.toggleMap, toggles.toggleShop };
-        for (int i = 0; i < 3; i++)
-        {
-            tabs[i] = Img(names[i] + "Tab", canvas, -300 + 300 * i, 250, 200, 60).gameObject.AddComponent<Toggle>();
-            Txt(names[i] + "TabLabel", tabs[i].gameObject, 0, 0, names[i].ToLower());
-            tabs[i].isOn = i == 0;
-        }
+        Toggle[] tabs = names.Select((n, i) => Img(n + "Tab", canvas, -300 + 300 * i, 250, 200, 60).AddComponent<Toggle>()).ToArray();
         for (int i = 0; i < 3; i++)
         {
             int me = i;
+            Txt(names[i] + "TabLabel", tabs[i].gameObject, 0, 0, names[i].ToLower());
+            tabs[i].isOn = i == 0;
             tabs[i].onValueChanged.AddListener(on =>
             {
-                if (on)
-                    foreach (Toggle other in tabs.Where(t => t != tabs[me]))
-                        other.isOn = false;
+                foreach (Toggle other in tabs.Where(t => on && t != tabs[me]))
+                    other.isOn = false;
                 show[me](on);
             });
         }
         shop.m_ToggleShop = tabs[2];
         shop.m_BtnMap = tabs[1].gameObject;
 
-        // Photo of an album bird, its back button, the two popups, the buttons and the tutorial.
         shop.m_MenuPhoto = PhotoMenu(canvas, false).gameObject;
         shop.m_MenuPhotoBack = Btn("PhotoBack", canvas, -W / 2 + 100, -H / 2 + 60, null, "back").gameObject;
         shop.m_MenuPhotoBack.SetActive(false);
@@ -390,11 +357,11 @@ public static class Scenes
     {
         GameObject canvas = Canvas(false);
         STransitionScene scene = Obj("Transition").AddComponent<STransitionScene>();
-        scene.m_Background = Img("Background", canvas, 0, 0, W, H).gameObject;
-        scene.m_Landscape = Img("Landscape", canvas, -300, 0, 900, 500).gameObject;
-        scene.m_Bar = Img("Bar", canvas, 0, -260, 700, 100).gameObject;
+        scene.m_Background = Img("Background", canvas, 0, 0, W, H);
+        scene.m_Landscape = Img("Landscape", canvas, -300, 0, 900, 500);
+        scene.m_Bar = Img("Bar", canvas, 0, -260, 700, 100);
         Txt("WorldName", scene.m_Bar, 0, 0, string.Empty);
-        scene.m_FadeTo = Img("Fade", canvas, 0, 0, W, H).gameObject;
+        scene.m_FadeTo = Img("Fade", canvas, 0, 0, W, H);
         scene.m_FadeTo.GetComponent<Image>().color = new Color(0, 0, 0, 0);
         scene.m_SprLandscape = Sprites("landscape", 5);
         scene.m_SprBar = Sprites("bar", 5);
@@ -402,50 +369,44 @@ public static class Scenes
         scene.m_FadeTime = 0.5f;
     }
 
-    /// <summary>A tile of terrain or parallax: an object whose child renderer is 300 wide.</summary>
-    static GameObject Tile(string name, float y, float z)
+    static GameObject Collider(string name, float x, float size, bool trigger)
     {
-        GameObject tile = Obj(name, null, 0, y, z);
-        Obj(name + "Mesh", tile, 150, 0, 0).AddComponent<Renderer>().size = new Vector3(300, 4, 10);
-        return tile;
+        BoxCollider box = Obj(name, null, x).AddComponent<BoxCollider>();
+        box.size = new Vector3(2, size, size);
+        box.isTrigger = trigger;
+        return box.gameObject;
     }
 
     static GameObject TriggerPrefab(CollisionType type)
     {
-        GameObject go = Obj(type == CollisionType.Appear ? "crearTerreno" : "eliminarTerreno");
+        GameObject go = Collider(type == CollisionType.Appear ? "crearTerreno" : "eliminarTerreno", 0, 2, true);
         STrigger trigger = go.AddComponent<STrigger>();
         trigger.m_CollType = type;
         trigger.m_Trigger = new MyTrigger();
-        BoxCollider box = go.AddComponent<BoxCollider>();
-        box.size = new Vector3(2, 2, 2);
-        box.isTrigger = true;
         return go;
     }
 
-    static void Animated(GameObject go, params AnimationState[] states)
+    // An animator with a clip for each state named so; each clip's end sends onComplete(state).
+    static void Animated(GameObject go, Func<string, bool> states)
     {
-        AnimationClip[] clips = states.Select(state =>
+        go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController
         {
-            string name = state.ToString();
-            AnimationClip clip = new AnimationClip();
-            clip.name = name;
-            clip.isLooping = name.Contains("IDLE") || name.Contains("BALANCE");
-            clip.length = name.Contains("WALK") || name.Contains("UP") || name.Contains("SHOW") || name.Contains("GAME_OVER") ? 3f : 1f;
-            clip.events = new[] { new AnimationEvent { time = clip.length, functionName = "onComplete", intParameter = (int)state } };
-            return clip;
-        }).ToArray();
-        go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = clips };
+            animationClips = ((AnimationState[])Enum.GetValues(typeof(AnimationState))).Where(s => s != AnimationState.AS_NONE && states(s.ToString())).Select(state =>
+            {
+                AnimationClip clip = new AnimationClip { name = state.ToString() };
+                clip.isLooping = clip.name.Contains("IDLE") || clip.name.Contains("BALANCE");
+                clip.length = new[] { "WALK", "UP", "SHOW", "GAME_OVER" }.Any(clip.name.Contains) ? 3f : 1f;
+                clip.events = new[] { new AnimationEvent { time = clip.length, functionName = "onComplete", intParameter = (int)state } };
+                return clip;
+            }).ToArray()
+        };
         go.AddComponent<AnimationAsset>();
     }
 
-    /// <summary>A world's flight; world 0 is also the tutorial's scene.</summary>
+    // A world's flight; world 0's is also the tutorial's scene.
     static void Play(int world)
     {
-        MainCamera(12, 3, -10);
-        GameObject canvas = UI("Canvas", null, 0, 0, W, H);
-        canvas.AddComponent<Canvas>();
-        canvas.transform.position = new Vector3(W / 2, H / 2, 0);
-
+        GameObject canvas = Canvas(true, 12, 3);
         GameObject game = Obj("PlayGame");
         SPlayGame play = game.AddComponent<SPlayGame>();
         SPlayVariables variables = game.AddComponent<SPlayVariables>();
@@ -457,66 +418,61 @@ public static class Scenes
         variables.m_RangeBirdY = new Vector2(0, 8);
         variables.m_RangeBirdX = new Vector2(-30, 30);
 
-        // Terrain and parallax sets; the colliders that their tiles' triggers meet as they scroll.
-        string[] sets = { "Terrain", "Parallax", "ParallaxFar" };
-        GameObject[] holders = new GameObject[3];
-        for (int s = 0; s < 3; s++)
+        // Terrain and two parallax sets of two tiles (a child renderer 300 wide); the colliders
+        // that the tiles' triggers meet as they scroll; the trigger prefabs.
+        GameObject[] sets = new[] { "Terrain", "Parallax", "ParallaxFar" }.Select((set, s) =>
         {
-            int set = s;
-            GameObject[] tiles = Enumerable.Range(0, 2).Select(i => Prefab(sets[set] + world + "_" + i,
-                () => Tile(sets[set] + world + "_" + i, set * 5, set * 10))).ToArray();
-            holders[s] = Obj(sets[s] + "s");
+            GameObject holder = Obj(set + "s");
+            GameObject[] tiles = Enumerable.Range(0, 2).Select(i => Prefab(set + world + "_" + i, () =>
+            {
+                GameObject tile = Obj(set + world + "_" + i, null, 0, s * 5, s * 10);
+                Obj(set + world + "_" + i + "Mesh", tile, 150).AddComponent<Renderer>().size = new Vector3(300, 4, 10);
+                return tile;
+            })).ToArray();
             if (s == 0)
-                holders[s].AddComponent<STerrains>().m_ArrayPrefabs = tiles;
+                holder.AddComponent<STerrains>().m_ArrayPrefabs = tiles;
             else
-                holders[s].AddComponent<SParallaxBackground>().m_ArrayPrefabs = tiles;
-        }
-        play.m_TerrainsPrefabs = holders[0];
-        play.m_ParallaxPrefabs = holders[1];
-        play.m_ParallaxPrefabs2 = holders[2];
-        Obj("ColliderLeft", null, -200).AddComponent<BoxCollider>().size = new Vector3(2, 1000, 1000);
-        Obj("ColliderRight", null, 100).AddComponent<BoxCollider>().size = new Vector3(2, 1000, 1000);
+                holder.AddComponent<SParallaxBackground>().m_ArrayPrefabs = tiles;
+            return holder;
+        }).ToArray();
+        play.m_TerrainsPrefabs = sets[0];
+        play.m_ParallaxPrefabs = sets[1];
+        play.m_ParallaxPrefabs2 = sets[2];
+        Collider("ColliderLeft", -200, 1000, false);
+        Collider("ColliderRight", 100, 1000, false);
         Prefab("Prefabs/crearTerreno", () => TriggerPrefab(CollisionType.Appear), true);
         Prefab("Prefabs/eliminarTerreno", () => TriggerPrefab(CollisionType.Dissapear), true);
 
-        // The balloon (up in the air), the child in it, the whale; birds of the four types.
+        // The balloon (in the air), the child in it, the whale; birds of the four types on layer
+        // "birds". Index 2 is the tutorial's bird: a seagull, whose first sprite is album picture 1.
         play.m_Player = Obj("Balloon", null, 15, 12, 10);
-        Animated(play.m_Player, AnimationState.AS_BALLOON_UP, AnimationState.AS_BALLOON_BALANCE);
+        Animated(play.m_Player, n => n.StartsWith("AS_BALLOON"));
         play.m_PocoyoPrefab = Obj("Child", play.m_Player, 0, -1, 0);
-        Animated(play.m_PocoyoPrefab, AnimationState.AS_POCOYO_IDLE, AnimationState.AS_WALK_TO_BALLOON, AnimationState.AS_POCOYO_IDLE_BALLOON,
-            AnimationState.AS_POCOYO_THINK_SUBSTRACT, AnimationState.AS_POCOYO_TAKE_SACK, AnimationState.AS_POCOYO_LEAVE_SACK,
-            AnimationState.AS_CAMERA_TAKE, AnimationState.AS_CAMERA_TAKE_PHOTO, AnimationState.AS_CAMERA_LEAVE,
-            AnimationState.AS_POCOYO_GAME_OVER, AnimationState.AS_POCOYO_GAME_OVER_RECORD);
+        Animated(play.m_PocoyoPrefab, n => !n.StartsWith("AS_BALLOON") && !n.Contains("WHALE"));
         play.m_WhalePrefab = Obj("Whale", null, 20, -2, 12);
-        Animated(play.m_WhalePrefab, AnimationState.AS_WHALE_SHOW);
-        // Index 2 is the tutorial's bird: a seagull, whose first sprite is album picture 1.
+        Animated(play.m_WhalePrefab, n => n.Contains("WHALE"));
         TypeBird[] types = { TypeBird.TB_PAJARITO, TypeBird.TB_PAJAROTO, TypeBird.TB_GAVIOTA, TypeBird.TB_TUCAN };
-        string[] birdNames = { "Pajarito", "Pajaroto", "Seagull", "Tucan" };
-        play.m_ListAssetsBirds = types.Select((type, i) => new SPlayGame.BirdAsset
+        string[] birds = { "Pajarito", "Pajaroto", "Seagull", "Tucan" };
+        play.m_ListAssetsBirds = types.Select((type, i) => new SPlayGame.BirdAsset { typeBird = type, asset = Prefab(birds[i], () =>
         {
-            typeBird = type,
-            asset = Prefab(birdNames[i], () =>
-            {
-                GameObject bird = Obj(birdNames[i]);
-                bird.layer = 8;
-                bird.AddComponent<SphereCollider>().radius = 1.5f;
-                return bird;
-            })
-        }).ToList();
+            GameObject bird = Obj(birds[i]);
+            bird.layer = 8;
+            bird.AddComponent<SphereCollider>().radius = 1.5f;
+            return bird;
+        }) }).ToList();
 
-        // The distance bar.
         GameObject barObject = UI("MenuBar", canvas, 0, H / 2 - 50, 700, 60);
         SMenuBarGame bar = barObject.AddComponent<SMenuBarGame>();
         UI("bardistance", barObject, 0, 0, 660, 40);
         bar.m_Distance = Txt("Distance", barObject, -450, 0);
-        bar.m_Record = Img("RecordMark", barObject, -310, 0, 10, 50).gameObject;
-        bar.m_Balloon = Img("BalloonIcon", barObject, -310, 0, 40, 40).gameObject;
+        bar.m_Record = Img("RecordMark", barObject, -310, 0, 10, 50);
+        bar.m_Balloon = Img("BalloonIcon", barObject, -310, 0, 40, 40);
         play.m_MenuBar = barObject;
 
         // The sack menu, laid out at the right edge (it parks two widths to the right).
         GameObject sacks = UI("SubstractMenu", canvas, 380, -60, 480, 560);
         SMenuSubstractGame substract = sacks.AddComponent<SMenuSubstractGame>();
-        substract.m_Pocoyo = Img("Face", sacks, -160, 200, 120, 120);
+        substract.m_Pocoyo = Img("Face", sacks, -160, 200, 120, 120).GetComponent<Image>();
         substract.m_PocoyoIdle = new Sprite("face_idle");
         substract.m_PocoyoHappy = new Sprite("face_happy");
         substract.m_PocoyoSadness = new Sprite("face_sad");
@@ -527,19 +483,18 @@ public static class Scenes
         substract.m_TxtMessageResult = Txt("Message", sacks, 0, 60);
         substract.m_ListBags = Enumerable.Range(1, 5).Select(i =>
         {
-            Button sack = Btn("Sack" + i, sacks, -190 + 95 * (i - 1), -200, null, null, 85, 85);
+            Button sack = Btn("Sack" + i, sacks, -285 + 95 * i, -200, null, null, 85, 85);
             Txt("Sack" + i + "Number", sack.gameObject, 0, 0);
             return sack;
         }).ToList();
         play.m_MenuSubstract = sacks;
 
         play.m_MenuPhoto = PhotoMenu(canvas, true).gameObject;
-        play.m_FadeTo = Img("Fade", canvas, 0, 0, W, H).gameObject;
+        play.m_FadeTo = Img("Fade", canvas, 0, 0, W, H);
         play.m_FadeTo.GetComponent<Image>().color = Color.black;
         play.m_Popup = Popup(canvas, "BackPopup", "back", "Yes", "No").gameObject;
         play.m_BackButton = Btn("Back", canvas, -W / 2 + 60, H / 2 - 60, play.back, null, 100, 100).gameObject;
         play.m_Tutorial = Tutorial(canvas, true);
-        play.m_Canvas = canvas;
     }
 
     static void Recount()
@@ -551,13 +506,13 @@ public static class Scenes
         recount.m_Retry = Btn("Retry", canvas, -200, -280, recount.retry, "retry");
         recount.m_Workshop = Btn("Workshop", canvas, 200, -280, recount.workshop, "workshop");
         recount.m_Money = Txt("Coins", canvas, 0, 300);
-        recount.m_MapRotate = Map(canvas, 0, 0).gameObject;
+        recount.m_MapRotate = Map(canvas, 0).gameObject;
 
         GameObject left = UI("LeftPanel", canvas, -420, 0, 350, 400);
         SMenuLeftRecount leftPanel = left.AddComponent<SMenuLeftRecount>();
         leftPanel.m_Distance = Txt("Distance", left, 0, 100);
         leftPanel.m_Record = Txt("Record", left, 0, 0);
-        leftPanel.m_MarkRecord = Img("NewRecord", left, 0, -100, 200, 80).gameObject;
+        leftPanel.m_MarkRecord = Img("NewRecord", left, 0, -100, 200, 80);
         Img("starLeft", leftPanel.m_MarkRecord, -120, 0, 50, 50);
         Img("starRight", leftPanel.m_MarkRecord, 120, 0, 50, 50);
 
@@ -599,8 +554,8 @@ public static class Scenes
         mover.m_isLerp = true;
 
         SDragComponent slider = Obj("Slider").AddComponent<SDragComponent>();
-        slider.m_BackgroundToDrag = Img("SliderBar", canvas, 0, -150, 400, 40).gameObject;
-        slider.m_ObjectToDrag = Img("SliderHandle", canvas, -150, -150, 60, 60).gameObject;
+        slider.m_BackgroundToDrag = Img("SliderBar", canvas, 0, -150, 400, 40);
+        slider.m_ObjectToDrag = Img("SliderHandle", canvas, -150, -150, 60, 60);
 
         SItweenEasy ease = Obj("EasePreview").AddComponent<SItweenEasy>();
         ease.m_EaseType = SItweenEasy.EaseType.ET_BOUNCE;

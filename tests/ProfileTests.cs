@@ -21,10 +21,10 @@ public class ProfileTests : GameTest
         save.setBirds(new List<string> { "7", "33" });
         save.tutorial = true;
         save.gameBought = true;
+        SSaveLoad.save();
         Start();
         Do("wait 0.2", "click Language", "wait 1", "click English");
         // A restart: the process's profile is gone, the boot reads the saved one.
-        SGamePackageSave.GetInstance().setSave(new SGamePackageSave());
         Start();
         Do("wait 0.2");
         save = SGamePackageSave.GetInstance();
