@@ -54,15 +54,7 @@ public abstract class FlightTest : GameTest
     /// </summary>
     protected void Fly(int velocity = 0, int weight = 0, int burner = 0, int camera = 0, int record = 0, int money = 0)
     {
-        SGamePackageSave save = SGamePackageSave.GetInstance();
-        save.tutorial = true;
-        save.velocity = velocity;
-        save.weight = weight;
-        save.burner = burner;
-        save.camera = camera;
-        save.record = record;
-        save.money = money;
-        SSaveLoad.save();
+        SaveProfile(money, velocity, weight, burner, camera, record);
         Start();
         Do("wait 0.1", "click Play", "wait 1", "click Play", "wait 3");
         Assert.Equal("WT_POCOYOWORLD", Engine.CurrentScene);

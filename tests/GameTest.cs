@@ -24,6 +24,21 @@ public abstract class GameTest : IDisposable
         SGamePackageSave.GetInstance().setSave(new SGamePackageSave());
     }
 
+    /// <summary>Saves a profile past the tutorial with these values, as an earlier run left it.</summary>
+    protected static void SaveProfile(int money = 0, int velocity = 0, int weight = 0, int burner = 0, int camera = 0, int record = 0, params string[] birds)
+    {
+        SGamePackageSave save = SGamePackageSave.GetInstance();
+        save.tutorial = true;
+        save.money = money;
+        save.velocity = velocity;
+        save.weight = weight;
+        save.burner = burner;
+        save.camera = camera;
+        save.record = record;
+        save.setBirds(new List<string>(birds));
+        SSaveLoad.save();
+    }
+
     /// <summary>Boots from Intro (the profile saved so far is loaded), then opens the scene.</summary>
     protected void Start(string scene = "Intro")
     {

@@ -38,14 +38,6 @@ static class Seen
 
 public class MainMenuTests : GameTest
 {
-    /// <summary>A profile past the tutorial, saved before the game starts.</summary>
-    static void SaveProfile(int money = 0)
-    {
-        SGamePackageSave.GetInstance().tutorial = true;
-        SGamePackageSave.GetInstance().money = money;
-        SSaveLoad.save();
-    }
-
     [Fact]
     public void Boot_LoadsProfileStartsServicesAndOpensMainMenu()
     {
@@ -149,15 +141,10 @@ public class MainMenuTests : GameTest
     [Fact]
     public void Reset_EmptiesAndSavesProfile()
     {
-        SGamePackageSave save = SGamePackageSave.GetInstance();
-        save.record = 900;
-        save.velocity = 2;
-        save.camera = 1;
-        save.setBirds(new System.Collections.Generic.List<string> { "4" });
-        SaveProfile(500);
+        SaveProfile(500, velocity: 2, camera: 1, record: 900, birds: "4");
         Start();
         Do("wait 0.2", "click Options", "wait 1", "click Reset");
-        save = Seen.Saved();
+        SGamePackageSave save = Seen.Saved();
         Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { save.money, save.record, save.velocity, save.camera });
         Assert.Empty(save.getBirds());
         Assert.False(save.tutorial);

@@ -11,15 +11,8 @@ public class ProfileTests : GameTest
     [Fact]
     public void Profile_SurvivesRestart()
     {
+        SaveProfile(1234, 1, 2, 3, 1, 2500, "7", "33");
         SGamePackageSave save = SGamePackageSave.GetInstance();
-        save.money = 1234;
-        save.record = 2500;
-        save.velocity = 1;
-        save.weight = 2;
-        save.burner = 3;
-        save.camera = 1;
-        save.setBirds(new List<string> { "7", "33" });
-        save.tutorial = true;
         save.gameBought = true;
         SSaveLoad.save();
         Start();

@@ -11,16 +11,7 @@ public class WorkshopTests : GameTest
     /// <summary>Saves a profile past the tutorial, boots and opens the workshop from the main menu.</summary>
     void OpenWorkshop(int money, int velocity = 0, int weight = 0, int burner = 0, int camera = 0, int record = 0, params string[] birds)
     {
-        SGamePackageSave save = SGamePackageSave.GetInstance();
-        save.tutorial = true;
-        save.money = money;
-        save.velocity = velocity;
-        save.weight = weight;
-        save.burner = burner;
-        save.camera = camera;
-        save.record = record;
-        save.setBirds(birds.ToList());
-        SSaveLoad.save();
+        SaveProfile(money, velocity, weight, burner, camera, record, birds);
         Start();
         Do("wait 0.2", "click Play", "wait 0.2");
         Assert.Equal("SN_WORKSHOP", Engine.CurrentScene);
