@@ -76,4 +76,14 @@ public class ComponentsTests : GameTest
         Do("wait 3");
         Assert.All(spheres, s => Assert.InRange(s.position.x, -25.01f, -24));
     }
+
+    [Fact]
+    public void ItweenEasy_PunchPreviewUsesPunch()
+    {
+        Start("Components");
+        Find<SItweenEasy>().m_EaseType = SItweenEasy.EaseType.ET_PUNCH;
+        Do("wait 0.1");
+        Assert.Single(Engine.Objects, o => o.name == "Sphere");
+        Assert.Contains("Ease Type punch", Log);
+    }
 }

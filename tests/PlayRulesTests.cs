@@ -1,7 +1,8 @@
 /*
  * The flight's rules on the game's state: the worlds' distances (SPlayVariables) before and after
  * the game is finished, the record mark on the bar (SMenuBarGame.setRecord), the world after the
- * last one with its weights (SLevelData.getRangeSubstract), and the run's coins (SPlayGame).
+ * last one with its weights (SLevelData.getRangeSubstract), the run's coins (SPlayGame), and the
+ * sprite of a rare bird's photo (SMenuPhotoGame).
  */
 using UnityEngine;
 using Xunit;
@@ -11,9 +12,7 @@ public class PlayRulesTests : FlightTest
     /// <summary>Saves a profile past the tutorial with that record and opens a flight scene.</summary>
     void Open(string scene, int record = 0)
     {
-        SGamePackageSave.GetInstance().tutorial = true;
-        SGamePackageSave.GetInstance().record = record;
-        SSaveLoad.save();
+        SaveProfile(record: record);
         Start(scene);
     }
 
@@ -93,5 +92,17 @@ public class PlayRulesTests : FlightTest
         Assert.Equal(1, Run.goodPhoto);
         Assert.Equal(0, Run.doublePhoto);
         Assert.Equal(Run.distance / 10 + 12 + 5 * Run.substracts, Run.money);
+    }
+
+    [Fact]
+    public void ARareBirdsPhotoShowsOneOfItsRaritysSprites()
+    {
+        Open("WT_POCOYOWORLD");
+        int[] rare = Find<SLevelData>().getSpriteBirdRarity(1);
+        for (int i = 0; i < 20; i++)
+        {
+            Find<SMenuPhotoGame>().setPhoto(TypePhoto.TP_NEAR, TypeBird.TB_GAVIOTA, 1, 1);
+            Assert.Contains(int.Parse(Named("PhotoBird").GetComponent<UnityEngine.UI.Image>().sprite.name) - 1, rare);
+        }
     }
 }
