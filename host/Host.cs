@@ -19,10 +19,23 @@ public static class Host
     {
         int i = Array.IndexOf(args, "--scene"), s = Array.IndexOf(args, "--seed");
         Start(i >= 0 ? args[i + 1] : "Intro", s >= 0 ? int.Parse(args[s + 1]) : (int?)null);
-        string line, answer;
-        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && (answer = Command(line)) != null)
-            if (answer.Length > 0)
+        // The scene's first frame runs before the player can act.
+        Engine.Step();
+        string line, answer = "";
+        while (!Engine.QuitRequested && answer != null && (line = Console.ReadLine()) != null)
+        {
+            try
+            {
+                answer = Command(line);
+            }
+            catch (Exception e)
+            {
+                // As Unity logs an exception from a script, and the game goes on.
+                answer = "Exception: " + e.Message;
+            }
+            if (!string.IsNullOrEmpty(answer))
                 Console.WriteLine(answer);
+        }
     }
 
     // As a process start: resets the engine and the profile in memory, registers the scenes and loads
