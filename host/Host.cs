@@ -19,8 +19,9 @@ public static class Host
     {
         int i = Array.IndexOf(args, "--scene"), s = Array.IndexOf(args, "--seed");
         Start(i >= 0 ? args[i + 1] : "Intro", s >= 0 ? int.Parse(args[s + 1]) : (int?)null);
-        // The scene's first frame runs before the player can act.
-        Engine.Step();
+        // The first frames run before the player can act, until one passes without a scene change.
+        for (string scene = null; scene != Engine.CurrentScene; Engine.Step())
+            scene = Engine.CurrentScene;
         string line, answer = "";
         while (!Engine.QuitRequested && answer != null && (line = Console.ReadLine()) != null)
         {
@@ -206,6 +207,47 @@ public static class Host
 
     static bool Pressable(Selectable selectable)
     {
-        return Visible(selectable.gameObject) && selectable.enabled && selectable.IsInteractable();
+        return Visible(selectable.gameObject) && selectable.enabled && selectable.IsInteractable() && !Covered(selectable.gameObject);
+    }
+
+    // A press doesn't reach an object under an open popup's fade (but for the popup's own buttons),
+    // nor one that a box of the tutorial's overlay masks.
+    static bool Covered(GameObject go)
+    {
+        Vector3 p = OnCanvas(go.transform);
+        foreach (GameObject other in Engine.Objects.Where(o => o.activeInHierarchy).ToArray())
+        {
+            SPopups popup = other.GetComponent<SPopups>();
+            if (popup != null && popup.m_ImgFade != null && Visible(popup.m_ImgFade) && !Under(go, other))
+                return true;
+            STutorial tutorial = other.GetComponent<STutorial>();
+            if (tutorial == null || Under(go, other))
+                continue;
+            foreach (GameObject box in new[] { tutorial.m_BoxLeft, tutorial.m_BoxUp, tutorial.m_BoxRight, tutorial.m_BoxDown })
+            {
+                Vector2 size = box.GetComponent<RectTransform>().sizeDelta;
+                Vector3 centre = OnCanvas(box.transform);
+                if (box.activeInHierarchy && Mathf.Abs(p.x - centre.x) < size.x / 2 && Mathf.Abs(p.y - centre.y) < size.y / 2)
+                    return true;
+            }
+        }
+        return false;
+    }
+
+    static bool Under(GameObject go, GameObject root)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+            if (t.gameObject == root)
+                return true;
+        return false;
+    }
+
+    // The place on the object's canvas: its local places added up to the canvas.
+    static Vector3 OnCanvas(Transform t)
+    {
+        Vector3 p = Vector3.zero;
+        for (; t.parent != null; t = t.parent)
+            p += t.localPosition;
+        return p;
     }
 }
