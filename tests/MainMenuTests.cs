@@ -80,6 +80,7 @@ public class MainMenuTests : GameTest
         Assert.Equal(new Vector3(-395, 0, 0), tutorial.m_BoxLeft.transform.localPosition);
         Assert.Equal(new Vector2(300, 360), tutorial.m_BoxUp.GetComponent<RectTransform>().sizeDelta);
         Assert.Equal(new Vector3(0, 180, 0), tutorial.m_BoxUp.transform.localPosition);
+        Assert.Equal("no button Options can be pressed", Host.Command("click Options"));
         Do("click Play", "wait 0.1");
         Assert.Equal("SN_TRANSITION", Engine.CurrentScene);
         Do("wait 3");
