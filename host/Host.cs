@@ -215,7 +215,7 @@ public static class Host
     static bool Covered(GameObject go)
     {
         Vector3 p = OnCanvas(go.transform);
-        foreach (GameObject other in Engine.Objects.Where(o => o.activeInHierarchy).ToArray())
+        foreach (GameObject other in Engine.Objects.Where(o => o.activeInHierarchy))
         {
             SPopups popup = other.GetComponent<SPopups>();
             if (popup != null && popup.m_ImgFade != null && Visible(popup.m_ImgFade) && !Under(go, other))
@@ -242,12 +242,9 @@ public static class Host
         return false;
     }
 
-    // The place on the object's canvas: its local places added up to the canvas.
+    // The place on the object's canvas, in canvas units.
     static Vector3 OnCanvas(Transform t)
     {
-        Vector3 p = Vector3.zero;
-        for (; t.parent != null; t = t.parent)
-            p += t.localPosition;
-        return p;
+        return t.root.InverseTransformPoint(t.position);
     }
 }

@@ -52,6 +52,16 @@ public abstract class GameTest : IDisposable
             Assert.Equal(string.Empty, Host.Command(command));
     }
 
+    /// <summary>The profile as saved, read by the game's loader; the live profile stays in place.</summary>
+    protected static SGamePackageSave Saved()
+    {
+        SGamePackageSave live = SGamePackageSave.GetInstance();
+        SSaveLoad.load();
+        SGamePackageSave saved = SGamePackageSave.GetInstance();
+        live.setSave(live);
+        return saved;
+    }
+
     protected static T Find<T>() where T : Component
     {
         return UnityEngine.Object.FindObjectOfType<T>();

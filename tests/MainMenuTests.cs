@@ -20,16 +20,6 @@ static class Seen
         return Named(name).GetComponent<Text>().text;
     }
 
-    /// <summary>The profile as saved, read by the game's loader; the live profile stays in place.</summary>
-    public static SGamePackageSave Saved()
-    {
-        SGamePackageSave live = SGamePackageSave.GetInstance();
-        SSaveLoad.load();
-        SGamePackageSave saved = SGamePackageSave.GetInstance();
-        live.setSave(live);
-        return saved;
-    }
-
     public static bool PopupOpen(string popup)
     {
         return Host.Show().Contains("popup " + popup + " open");
@@ -106,7 +96,7 @@ public class MainMenuTests : GameTest
         Assert.Equal("en_tapped", screen.m_BtnLanguage.GetComponent<Button>().spriteState.pressedSprite.name);
         Assert.Equal("Play", Seen.Text("PlayLabel"));
         Assert.Equal("Close", Seen.Text("CloseLabel"));
-        Assert.Equal(1, Seen.Saved().language);
+        Assert.Equal(1, Saved().language);
     }
 
     [Fact]
@@ -145,7 +135,7 @@ public class MainMenuTests : GameTest
         SaveProfile(500, velocity: 2, camera: 1, record: 900, birds: "4");
         Start();
         Do("wait 0.2", "click Options", "wait 1", "click Reset");
-        SGamePackageSave save = Seen.Saved();
+        SGamePackageSave save = Saved();
         Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { save.money, save.record, save.velocity, save.camera });
         Assert.Empty(save.getBirds());
         Assert.False(save.tutorial);

@@ -15,13 +15,6 @@ public class RecountTests : FlightTest
         Until(() => Engine.CurrentScene == "SN_RECOUNT");
     }
 
-    static SGamePackageSave Saved()
-    {
-        SGamePackageSave.GetInstance().setSave(new SGamePackageSave());
-        SSaveLoad.load();
-        return SGamePackageSave.GetInstance();
-    }
-
     [Fact]
     public void TheRecountShowsTheRunSavesTheRecordAndAddsTheCoins()
     {

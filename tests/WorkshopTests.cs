@@ -47,17 +47,17 @@ public class WorkshopTests : GameTest
         Do("click No", "wait 0.1");
         Assert.False(Seen.PopupOpen("BuyPopup"));
         Assert.Equal("150", Seen.Text("Coins"));
-        Assert.Equal(0, Seen.Saved().velocity);
+        Assert.Equal(0, Saved().velocity);
         Do("click Speed", "wait 1", "click Yes", "wait 0.1");
         Assert.Equal("50", Seen.Text("Coins"));
         AssertSkill(Find<SWorkShop>().m_SpeedSkill, "speed1", "250");
-        Assert.Equal(new[] { 50, 1 }, new[] { Seen.Saved().money, Seen.Saved().velocity });
+        Assert.Equal(new[] { 50, 1 }, new[] { Saved().money, Saved().velocity });
         Do("click Weight", "wait 1");
         Assert.True(Seen.PopupOpen("NoCoinsPopup"));
         Do("click Yes", "wait 0.1");
         Assert.True(Find<SWorkShop>().m_ToggleShop.isOn);
         Assert.Equal(1f, Seen.Named("ShopPanel").GetComponent<CanvasGroup>().alpha);
-        Assert.Equal(new[] { 50, 0 }, new[] { Seen.Saved().money, Seen.Saved().weight });
+        Assert.Equal(new[] { 50, 0 }, new[] { Saved().money, Saved().weight });
     }
 
     [Fact]
@@ -122,8 +122,8 @@ public class WorkshopTests : GameTest
         Do("click Pack1000", "wait 0.1");
         Assert.Contains("IAP: purchase of coins1000 cancelled, nothing charged", Log);
         Assert.Equal("300", Seen.Text("Coins"));
-        Assert.Equal(300, Seen.Saved().money);
-        Assert.False(Seen.Saved().gameBought);
+        Assert.Equal(300, Saved().money);
+        Assert.False(Saved().gameBought);
         Do("click Refresh", "click Restore");
         Assert.Contains("About to refresh", Log);
         Assert.Equal(2, Log.Count(l => l == "IAP: 4 products"));
@@ -131,8 +131,8 @@ public class WorkshopTests : GameTest
         // Only test code completes a purchase: the pack's coins are added, shown and saved.
         Find<IAProductCard>().onSuccess(new Sdkbox.Product { name = "coins1000" });
         Assert.Equal("1300", Seen.Text("Coins"));
-        Assert.Equal(1300, Seen.Saved().money);
-        Assert.True(Seen.Saved().gameBought);
+        Assert.Equal(1300, Saved().money);
+        Assert.True(Saved().gameBought);
     }
 
     [Fact]
