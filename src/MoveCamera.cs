@@ -2,7 +2,8 @@
  * Moves the main camera when m_Button is clicked. The click samples a cubic Bezier curve through
  * the four m_ArrayLerps points into p. Update then steers the camera every frame while turning it
  * toward m_ViewCamera: it glides toward m_PosCamera, or with m_isLerp it also jumps to the next
- * point of p every two seconds. Movement stops once the camera sits on p[9].
+ * point of p every two seconds. Movement stops once the camera sits on the last point of p, or
+ * without m_isLerp on m_PosCamera.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,11 +23,11 @@ public class MoveCamera : MonoBehaviour
     private Transform m_Camera;
 
     /// <summary>
-    /// Static, so the index and the two-second countdown are shared by every MoveCamera and carry
-    /// over between clicks.
+    /// Each MoveCamera keeps its own index and two-second countdown; a click starts the index
+    /// again.
     /// </summary>
-    private static int pos;
-    private static float timepos = 2f;
+    private int pos;
+    private float timepos = 2f;
 
 
 	// Use this for initialization
@@ -46,6 +47,7 @@ public class MoveCamera : MonoBehaviour
         // at p.Length even if float drift would allow another pass.
         float timeCounter = 1.0f / m_IterationsLerp;
         p = new Vector3[(int)m_IterationsLerp];
+        pos = 0;
         int doubleTimesCounter = 0;
 
         for (float f = 0.0f; f <= 1.0f && doubleTimesCounter < p.Length; f += timeCounter)
@@ -99,7 +101,7 @@ public class MoveCamera : MonoBehaviour
             Vector3 newDir = Vector3.RotateTowards(m_Camera.transform.forward, targetDir, step, 0.0F);
             m_Camera.transform.rotation = Quaternion.LookRotation(newDir);
 
-            if (p[9] == m_Camera.transform.position)
+            if ((m_isLerp ? p[p.Length - 1] : m_PosCamera.position) == m_Camera.transform.position)
             {
                 m_IsMovingCamera = false;
                 Debug.Log("Pos: " + m_PosCamera.position + " Camera " + m_Camera.transform.position);

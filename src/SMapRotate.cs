@@ -126,9 +126,9 @@ public class SMapRotate : MonoBehaviour
         if (m_IsActive )
         {
            
-            // Compares the map's current euler z with the angle at the last dot: with
-            // m_CreatePoints 7, dots appear at about 7, 14 and 21 degrees.
-            if (m_Map.transform.rotation.eulerAngles.z - zAngle >= m_CreatePoints)
+            // Compares the map's current euler z with the angle at the last dot, across the wrap
+            // at 360: with m_CreatePoints 7, dots appear at about 7, 14 and 21 degrees.
+            if ((m_Map.transform.rotation.eulerAngles.z - zAngle + 360f) % 360f >= m_CreatePoints)
             {
                 zAngle = m_Map.transform.rotation.eulerAngles.z;
                 paintPoints();

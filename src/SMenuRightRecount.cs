@@ -36,12 +36,13 @@ public class SMenuRightRecount : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The counter goes up by one per frame, so the count time depends on frame rate. With 0 coins
-	/// it still shows 1 before stopping.
+	/// The counter goes up by one per frame up to the run's coins, so the count time depends on
+	/// frame rate. With 0 coins it shows 0.
 	/// </summary>
 	void Update () {
 		if (this.m_InitCount) {
-			this.m_Count++;
+			if (this.m_Count < this.m_TotalCoins)
+				this.m_Count++;
 			this.m_Money.text = this.m_Count.ToString ();
 			if (this.m_Count >= this.m_TotalCoins) {
 				this.m_InitCount = false;

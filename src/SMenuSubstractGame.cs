@@ -93,7 +93,7 @@ public class SMenuSubstractGame : MonoBehaviour
         List<int> list = new List<int>();
 
         STutorial tutorial = FindObjectOfType<STutorial>();
-        Debug.Log("tutorial " + tutorial.isActivePlayGame());
+        Debug.Log("tutorial " + (tutorial != null && tutorial.isActivePlayGame()));
         // The tutorial script expects exactly these values against a target of 9 (5 + 4, or 4 + 2
         // + 3, for example); its step logic indexes bags by position, so this list is not
         // shuffled.

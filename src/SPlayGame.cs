@@ -436,14 +436,16 @@ public class SPlayGame : MonoBehaviour {
 		}
 		//CONSEGUIR RANDOM DE PREFABS
 		else {
-			// With only one terrain in the set, this loop never ends, since no value differs from
-			// the current one.
-			bool nextNumber = true;
-			while (nextNumber) {
-				int num = Random.Range(0,numPrefab);
-				if(num != m_NumberPrefab) {
-					m_NumberPrefab = num;
-					nextNumber = false;
+			// With only one terrain the index simply stays, because the retry loop below could
+			// never find a different value.
+			if(numPrefab > 1) {
+				bool nextNumber = true;
+				while (nextNumber) {
+					int num = Random.Range(0,numPrefab);
+					if(num != m_NumberPrefab) {
+						m_NumberPrefab = num;
+						nextNumber = false;
+					}
 				}
 			}
 		}
@@ -950,11 +952,14 @@ public class SPlayGame : MonoBehaviour {
 	private void substractDisappear() {
 		m_AnimationManager.startAnimation(AnimationState.AS_POCOYO_LEAVE_SACK,m_PocoyoPrefab,0.0f,false,null,"");
 		int opNumberResult = m_ScriptMenuSubstract.getNumberToSubstract();
-		if(opNumberResult == 0) {
-			m_State = GameState.GS_OK;
-		}
-		else {
-			m_State = GameState.GS_FAIL;
+		// A world exit already under way (a delayed call after an answer) keeps its state.
+		if(m_State != GameState.GS_NEXT_WORLD && m_State != GameState.GS_STOP) {
+			if(opNumberResult == 0) {
+				m_State = GameState.GS_OK;
+			}
+			else {
+				m_State = GameState.GS_FAIL;
+			}
 		}
 		m_ScriptMenuSubstract.disappear();
 	}
@@ -1519,9 +1524,9 @@ public class SPlayGame : MonoBehaviour {
 							for (int i = 0; i < numHits; ++i) {
 								if(hits[i].collider != null) {
 									GameObject bird = hits[i].collider.gameObject;
-									// In the tutorial, the hit index is matched against the same
-									// index in the bird list.
-									if(m_ListBirds[i].asset.Equals(bird)) {
+									// In the tutorial, a hit counts when the bird is in the bird
+									// list, wherever a relaunch put it.
+									if(m_ListBirds.Exists(b => b.asset.Equals(bird))) {
 										correctObject = true;
 									}
 								}
@@ -1599,7 +1604,7 @@ public class SPlayGame : MonoBehaviour {
 							//SONIDOS
 							m_SoundManager.playSoundFX(TypeSound.TS_PHOTO_RARE1);
 
-							takePhotoAppear(idsBirds.Count,m_ListBirds[idsBirds[0]].typeBird,m_ListBirds[idsBirds[0]].direction,  m_ListBirds[idsBirds[0]].birdRarity,
+							takePhotoAppear(2,m_ListBirds[idsBirds[0]].typeBird,m_ListBirds[idsBirds[0]].direction,  m_ListBirds[idsBirds[0]].birdRarity,
 							                m_ListBirds[idsBirds[1]].typeBird,m_ListBirds[idsBirds[1]].direction,  m_ListBirds[idsBirds[1]].birdRarity); //SALIR FOTO PAJARO DOBLE
 							m_State = GameState.GS_IDLE;
 							//SONIDO
@@ -1698,6 +1703,7 @@ public class SPlayGame : MonoBehaviour {
 	public void onCompletePopup(AnswerPopup answer) {
 
 		// AP_YES continues the run and AP_NO leaves for the workshop.
+		m_Popup.GetComponent<SPopups>().popupActive = false;
 		if (answer == AnswerPopup.AP_YES) {
 			if (m_IsPausePhotoStep) {
 				//RESUME BIRDS MOVEMENTS
@@ -1740,10 +1746,13 @@ public class SPlayGame : MonoBehaviour {
 			movePrefabs();
 		}
 
-		flowGame();
+		// Under the open back popup the flight is paused: no tap or flight time reaches the states.
+		if (m_Popup == null || !m_Popup.GetComponent<SPopups>().popupActive) {
+			flowGame();
+		}
 
 		//KEYBOARD EVENTS
-		if (Input.GetKey(KeyCode.Escape) && m_PermanentVariables.tutorial == 0) {
+		if (Input.GetKeyDown(KeyCode.Escape) && m_PermanentVariables.tutorial == 0) {
 			//BOTÓN ESCAPE PARA ANDROID
 			back();
 		}

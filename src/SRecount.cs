@@ -207,16 +207,16 @@ public class SRecount : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey is true on every frame the key is held, so back() can be called repeatedly while
-        // Escape is down.
-        if (Input.GetKey(KeyCode.Escape))
+        // One press acts once; like the close button, back() waits while the buttons are locked
+        // (before the save, and while an interstitial shows).
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (m_IsPopupActive)
             {
                 m_IsPopupActive = false;
                 m_PopupVideoReward.GetComponent<SPopups>().exitPopup(0);
             }
-            else
+            else if (m_Close.interactable)
             {
                 back();
             }

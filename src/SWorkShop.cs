@@ -186,6 +186,7 @@ public class SWorkShop : MonoBehaviour
 		m_MenuPhoto.GetComponent<SMenuPhotoGame>().appearWorkshop(1f);
 		m_MenuPhoto.GetComponent<SMenuPhotoGame>().setPhotoWorkshop(spr,name);
 		m_MenuPhotoBack.SetActive(true);
+		m_MenuPhotoBack.GetComponent<Button>().onClick.RemoveAllListeners();
 		m_MenuPhotoBack.GetComponent<Button>().onClick.AddListener(()=>{hideBird();});
 	}
 
@@ -389,7 +390,7 @@ public class SWorkShop : MonoBehaviour
 			if(m_IsPopupActive)
 			{
 				m_IsPopupActive = false;
-				m_PopupBuyImprovement.GetComponent<SPopups>().exitPopup(0);
+				(m_TypePopup == TypePopup.TP_NOTCOINS ? m_PopupFailCoins : m_PopupBuyImprovement).GetComponent<SPopups>().exitPopup(0);
 				m_CurrentElement = null;
 			}
 			else

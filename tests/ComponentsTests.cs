@@ -48,6 +48,20 @@ public class ComponentsTests : GameTest
         Assert.True((last - camera.position).magnitude < 0.01f, camera.position.ToString());
         Do("wait 1");
         Assert.True((last - camera.position).magnitude < 0.01f, camera.position.ToString());
+        // A second click runs the curve again from its start.
+        Do("click MoveCamera", "wait 21");
+        Assert.True((last - camera.position).magnitude < 0.01f, camera.position.ToString());
+    }
+
+    /// <summary>Five samples: the run ends on the fifth (t = 0.8).</summary>
+    [Fact]
+    public void MoveCamera_StopsAtTheLastOfFewerPoints()
+    {
+        Open();
+        Find<MoveCamera>().m_IterationsLerp = 5;
+        Do("click MoveCamera", "wait 12");
+        Transform camera = Camera.main.transform;
+        Assert.True((new Vector3(1.44f, 5.6f, -14.8f) - camera.position).magnitude < 0.01f, camera.position.ToString());
     }
 
     [Fact]

@@ -139,10 +139,16 @@ public abstract class FlightTest : GameTest
 
 public class FlightTests : FlightTest
 {
-    [Fact]
-    public void TheFirstWorldStartsWithTheWalkAndTheRiseAndScrolls()
+    /// <summary>Also with a terrain set of one tile, which then follows itself.</summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheFirstWorldStartsWithTheWalkAndTheRiseAndScrolls(bool oneTerrain)
     {
         Fly(record: 450);
+        STerrains terrains = Find<STerrains>();
+        if (oneTerrain)
+            terrains.m_ArrayPrefabs = terrains.m_ArrayPrefabs.Take(1).ToArray();
         Func<GameObject[]> tiles = () => Engine.Objects.Where(o => o.name.StartsWith("Terrain0_") && o.name.EndsWith("(Clone)")).ToArray();
         GameObject firstTile = tiles().OrderBy(o => o.transform.position.x).First();
         Assert.True(Named("RecordMark").activeSelf);
@@ -261,7 +267,13 @@ public class FlightTests : FlightTest
         Assert.True(Y("Balloon") < y);
         Assert.NotEqual(distance, Text("Distance"));
         Assert.True(Menu.isSubstractShowing());
-        Do("key Escape", "wait 0.6", "click No");
+        // In a photo round a tap under the popup takes no photo.
+        AnswerRight();
+        Until(() => Birds().Count > 0);
+        Do("key Escape", "wait 0.6");
+        Tap(new Vector3(Screen.width / 2, 20, 0));
+        Assert.DoesNotContain("Sound: TS_PHOTO_FAIL", Log);
+        Do("click No");
         Assert.Equal("SN_WORKSHOP", Engine.CurrentScene);
     }
 }

@@ -58,6 +58,9 @@ public class RecountTests : FlightTest
     public void TheWaysOutShowTheInterstitialFirst(string command, string scene)
     {
         Land();
+        // Locked until the save, half a second on.
+        Do("key Escape");
+        Assert.DoesNotContain("Ads: interstitial shown", Log);
         Do("wait 1", command);
         Assert.Contains("Ads: interstitial shown", Log);
         Assert.Equal("SN_RECOUNT", Engine.CurrentScene);

@@ -26,10 +26,12 @@ public class SubstractTests : FlightTest
         return weight == 0 || Sum(rest, weight) != null;
     }
 
+    /// <summary>Here in a flight whose scene has no tutorial object (none active) for the rounds to ask.</summary>
     [Fact]
     public void EveryRoundHasSacksThatClearTheWeight()
     {
         Fly();
+        Named("Tutorial").SetActive(false);
         Round();
         for (int world = 0; world < 5; world++)
         {

@@ -87,16 +87,19 @@ public class WorkshopTests : GameTest
         Assert.Equal(0, SPermanentGameVariables.GetInstance().tutorialStep);
     }
 
-    [Fact]
-    public void Panels_SwitchAndMapSpinsToRecord()
+    /// <summary>A dot at each frame 7 degrees on from the last, also past a whole turn (a record of 5000: 424 degrees).</summary>
+    [Theory]
+    [InlineData(1100, 6, 144, 20)]
+    [InlineData(5000, 16, 64, 55)]
+    public void Panels_SwitchAndMapSpinsToRecord(int record, int seconds, float angle, int dots)
     {
-        OpenWorkshop(0, record: 1100);
-        Do("toggle MapTab on", "wait 6");
+        OpenWorkshop(0, record: record);
+        Do("toggle MapTab on", "wait " + seconds);
         Assert.Equal(new[] { 0f, 1f, 0f }, new[] { "WorkshopPanel", "MapPanel", "ShopPanel" }
             .Select(p => Seen.Named(p).GetComponent<CanvasGroup>().alpha));
         GameObject map = Seen.Named("Map");
-        Assert.Equal(144f, map.transform.rotation.eulerAngles.z, 1);
-        Assert.InRange(map.transform.childCount, 19, 21);
+        Assert.Equal(angle, map.transform.rotation.eulerAngles.z, 1);
+        Assert.InRange(map.transform.childCount, dots - 1, dots + 1);
         Do("toggle ShopTab on", "wait 0.1");
         Assert.Equal(new[] { 0f, 0f, 1f }, new[] { "WorkshopPanel", "MapPanel", "ShopPanel" }
             .Select(p => Seen.Named(p).GetComponent<CanvasGroup>().alpha));
