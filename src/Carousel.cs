@@ -61,7 +61,7 @@ public class Carousel : MonoBehaviour
 			Vector3 size = m_Ballons[i].transform.localScale;
 			
 			//We calculate the position of the element in proportion with the index. 
-			float prop = (float)(centerElem - Mathf.Abs(centerElem-i)) / (float)centerElem;
+			float prop = (float)(centerElem - Mathf.Abs(centerElem-i)) / centerElem;
 			
 			//We change the scale of the element
 			m_Ballons[i].transform.localScale = new Vector3(size.x * prop, 

@@ -110,7 +110,7 @@ public class SMapRotate : MonoBehaviour
 
     void paintPoints()
     {
-        GameObject auxObj = (GameObject)GameObject.Instantiate(m_Points);
+        GameObject auxObj = GameObject.Instantiate(m_Points);
         // Each dot is parented to the map, so it turns with it and the dots trace the path
         // covered.
         auxObj.transform.SetParent(m_Map.transform);

@@ -27,7 +27,7 @@ public class SMenuBarGame : MonoBehaviour {
 	/// count read here.
 	/// </summary>
 	public void initBarMenu(){
-		m_Variables = FindObjectOfType (typeof (SPlayVariables)) as SPlayVariables;
+		m_Variables = FindObjectOfType<SPlayVariables>();
 		m_SizePrefab = m_Variables.getWidthPrefab ();
 		m_Velocity = SPermanentGameVariables.GetInstance().velocityUpgrade;
 		m_NumPrefabs = m_Variables.m_NumberPrefabPerWorld;

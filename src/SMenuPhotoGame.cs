@@ -81,9 +81,9 @@ public class SMenuPhotoGame : MonoBehaviour {
 	/// right after the call. While the tutorial is in play the first sprite is always used.
 	/// </summary>
 	private Sprite getRandomSpriteBird(TypeBird type, int rarity){
-		SLevelData dataLevel = FindObjectOfType (typeof (SLevelData)) as SLevelData;
+		SLevelData dataLevel = FindObjectOfType<SLevelData>();
 
-		STutorial tutorial = FindObjectOfType (typeof (STutorial)) as STutorial;
+		STutorial tutorial = FindObjectOfType<STutorial>();
 		int random = -1;
 		if (SPermanentGameVariables.GetInstance ().tutorial > 0 && tutorial.isActivePlayGame()) {
 			random = 0;

@@ -467,7 +467,7 @@ public class SPlayGame : MonoBehaviour {
 			//CONSEGUIR PREFAB RANDOM
 			randomParallax2();
 			//INICIALIZAR PREFAB DE PARALLAX ALETORIO
-			GameObject gObj = (GameObject) Instantiate(m_ParallaxPrefabs2.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax2));
+			GameObject gObj = Instantiate(m_ParallaxPrefabs2.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax2));
 			gObj.SetActive(true);
 			gObj.transform.SetParent(transform);
 			Vector3 posGobj = gObj.transform.position;
@@ -478,12 +478,12 @@ public class SPlayGame : MonoBehaviour {
 			float width = 300.0f;
 			//SI ES EL PRIMERO
 			if(m_CountParallax2 == 0) {
-				GameObject pre = (GameObject) Instantiate(m_ParallaxPrefabs2.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax2));
+				GameObject pre = Instantiate(m_ParallaxPrefabs2.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax2));
 				pre.SetActive(true);
 				pre.transform.SetParent(transform);
 				pre.transform.position = new Vector3(gObj.transform.position.x - 300.0f, gObj.transform.position.y, gObj.transform.position.z);
 
-				GameObject trigger = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
+				GameObject trigger = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 				trigger.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 				trigger.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_PARALLAX2);
 				trigger.transform.SetParent(pre.transform);
@@ -503,7 +503,7 @@ public class SPlayGame : MonoBehaviour {
 			}
 
 			//COLOCAR TRIGGER CREADORES
-			GameObject trigger1 = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/crearTerreno"));
+			GameObject trigger1 = Instantiate(Resources.Load<GameObject>("Prefabs/crearTerreno"));
 			trigger1.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 			trigger1.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_PARALLAX2);
 			trigger1.transform.SetParent(gObj.transform);
@@ -511,7 +511,7 @@ public class SPlayGame : MonoBehaviour {
 			// added while this one is still on screen.
 			trigger1.transform.localPosition = new Vector3(width-50.0f,0.0f,0.0f);
 
-			GameObject trigger2 = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
+			GameObject trigger2 = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 			trigger2.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 			trigger2.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_PARALLAX2);
 			trigger2.transform.SetParent(gObj.transform);
@@ -543,19 +543,19 @@ public class SPlayGame : MonoBehaviour {
 			//CONSEGUIR PREFAB RANDOM
 			randomParallax();
 			//INICIALIZAR PREFAB DE PARALLAX ALETORIO
-			GameObject gObj = (GameObject) Instantiate(m_ParallaxPrefabs.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax));
+			GameObject gObj = Instantiate(m_ParallaxPrefabs.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax));
 			gObj.SetActive(true);
 			gObj.transform.SetParent(transform);
 			//CONSEGUIR ANCHURO DEL TERRENO
 			float width = 300.0f;
 			//SI ES EL PRIMERO
 			if(m_CountParallax == 0) {
-				GameObject pre = (GameObject) Instantiate(m_ParallaxPrefabs.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax));
+				GameObject pre = Instantiate(m_ParallaxPrefabs.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax));
 				pre.SetActive(true);
 				pre.transform.SetParent(transform);
 				pre.transform.position = new Vector3(gObj.transform.position.x - 300.0f, gObj.transform.position.y, gObj.transform.position.z);
 
-				GameObject trigger = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
+				GameObject trigger = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 				trigger.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 				trigger.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_PARALLAX);
 				trigger.transform.SetParent(pre.transform);
@@ -571,13 +571,13 @@ public class SPlayGame : MonoBehaviour {
 			}
 
 			//COLOCAR TRIGGER CREADORES
-			GameObject trigger1 = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/crearTerreno"));
+			GameObject trigger1 = Instantiate(Resources.Load<GameObject>("Prefabs/crearTerreno"));
 			trigger1.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 			trigger1.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_PARALLAX);
 			trigger1.transform.SetParent(gObj.transform);
 			trigger1.transform.localPosition = new Vector3(width-50.0f,0.0f,0.0f);
 
-			GameObject trigger2 = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
+			GameObject trigger2 = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 			trigger2.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 			trigger2.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_PARALLAX);
 			trigger2.transform.SetParent(gObj.transform);
@@ -603,20 +603,20 @@ public class SPlayGame : MonoBehaviour {
 			//CONSEGUIR PREFAB RANDOM
 			randomPrefab();
 			//INICIALIZAR PREFAB DE TERRENO ALETORIO
-			GameObject gObj = (GameObject) Instantiate(m_TerrainsPrefabs.GetComponent<STerrains>().getTerrain(m_NumberPrefab));
+			GameObject gObj = Instantiate(m_TerrainsPrefabs.GetComponent<STerrains>().getTerrain(m_NumberPrefab));
 			gObj.SetActive(true);
 			gObj.transform.SetParent(transform);
 			//CONSEGUIR ANCHURO DEL TERRENO
 			float width = getMaxWidthPrefab(gObj);
 			//SI ES EL PRIMERO
 			if(m_CountPrefab == 0) {
-				GameObject pre = (GameObject) Instantiate(m_TerrainsPrefabs.GetComponent<STerrains>().getTerrain(m_NumberPrefab));
+				GameObject pre = Instantiate(m_TerrainsPrefabs.GetComponent<STerrains>().getTerrain(m_NumberPrefab));
 				pre.SetActive(true);
 				pre.transform.SetParent(transform);
 				// The first-call extra tile is offset by a fixed 300, not by the measured width.
 				pre.transform.position = new Vector3(gObj.transform.position.x - 300.0f, gObj.transform.position.y, gObj.transform.position.z);
 
-				GameObject trigger = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
+				GameObject trigger = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 				trigger.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 				trigger.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_TERRAIN);
 				trigger.transform.SetParent(pre.transform);
@@ -637,7 +637,7 @@ public class SPlayGame : MonoBehaviour {
 			}
 			
 			//COLOCAR TRIGGER CREADORES
-			GameObject trigger1 = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/crearTerreno"));
+			GameObject trigger1 = Instantiate(Resources.Load<GameObject>("Prefabs/crearTerreno"));
 			trigger1.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 			trigger1.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_TERRAIN);
 			trigger1.transform.SetParent(gObj.transform);
@@ -648,7 +648,7 @@ public class SPlayGame : MonoBehaviour {
 				trigger1.transform.localPosition = new Vector3(width+50.0f,0.0f,0.0f);
 			}
 
-			GameObject trigger2 = (GameObject) Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
+			GameObject trigger2 = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 			trigger2.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
 			trigger2.GetComponent<STrigger>().setTypePrefab(TypePrefabCreate.TPC_TERRAIN);
 			trigger2.transform.SetParent(gObj.transform);
@@ -853,8 +853,8 @@ public class SPlayGame : MonoBehaviour {
 		}
 		else {
 			//MENOR O IGUAL A 14
-			m_TweenManager.iTweenMoveTo(m_Player,new Vector3(pos.x,(float)m_PermanentVariables.burnerUpgrade,pos.z),m_PermanentVariables.burnerUpgrade/m_LevelData.m_ValuesPowerup.burner,0.0f,"linear",this.gameObject,"onCompletePlayerUP");
-			m_TweenManager.iTweenMoveTo(Camera.main.gameObject,new Vector3(Camera.main.transform.position.x,(float)m_PermanentVariables.burnerUpgrade,Camera.main.transform.position.z),m_PermanentVariables.burnerUpgrade/m_LevelData.m_ValuesPowerup.burner,0.0f,"easeInOutSine");
+			m_TweenManager.iTweenMoveTo(m_Player,new Vector3(pos.x,m_PermanentVariables.burnerUpgrade,pos.z),m_PermanentVariables.burnerUpgrade/m_LevelData.m_ValuesPowerup.burner,0.0f,"linear",this.gameObject,"onCompletePlayerUP");
+			m_TweenManager.iTweenMoveTo(Camera.main.gameObject,new Vector3(Camera.main.transform.position.x,m_PermanentVariables.burnerUpgrade,Camera.main.transform.position.z),m_PermanentVariables.burnerUpgrade/m_LevelData.m_ValuesPowerup.burner,0.0f,"easeInOutSine");
 		}
 	}
 
@@ -1120,7 +1120,7 @@ public class SPlayGame : MonoBehaviour {
 				float posZ = 0.0f;
 				float time = 5.0f;
 				BirdAsset bird = m_ListAssetsBirds[indexRandomPrefab];
-				GameObject gObj = (GameObject) Instantiate (bird.asset);
+				GameObject gObj = Instantiate (bird.asset);
 				bird.asset = gObj;
 				bird.direction = 1;
 				bird.collision = false;
@@ -1174,7 +1174,7 @@ public class SPlayGame : MonoBehaviour {
 				float time = m_VariablesGame.m_VelocityBird * m_LevelData.getVelocityBird(rarity);
 
 				BirdAsset bird = m_ListAssetsBirds[indexRandomPrefab];
-				GameObject gObj = (GameObject) Instantiate (bird.asset);
+				GameObject gObj = Instantiate (bird.asset);
 				bird.asset = gObj;
 				bird.direction = 1;
 				bird.collision = false;

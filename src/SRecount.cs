@@ -61,7 +61,7 @@ public class SRecount : MonoBehaviour
             // Viewport coordinates run 0..1 with the origin at the bottom left; multiplying by the
             // canvas size and subtracting half moves the origin to the canvas centre, which is
             // what STutorial.boxClicked expects. Example: x 0.75 on an 800 wide canvas gives 200.
-            Vector2 playerPosCanvasPerc = (Vector2)Camera.main.WorldToViewportPoint(position);
+            Vector2 playerPosCanvasPerc = Camera.main.WorldToViewportPoint(position);
 
             Vector2 playerPosCanvasSize = new Vector2(((playerPosCanvasPerc.x * canvastx.sizeDelta.x) - (canvastx.sizeDelta.x * 0.5f)),
                                                      ((playerPosCanvasPerc.y * canvastx.sizeDelta.y) - (canvastx.sizeDelta.y * 0.5f)));
