@@ -41,8 +41,7 @@ public class AnimationAsset : MonoBehaviour
 		m_Animator.enabled = true;
 		if(complete)
 		{
-			AnimationParams animParams;
-			animParams = new AnimationParams();
+			AnimationParams animParams = new AnimationParams();
 			animParams.parent = parent;
 			animParams.state = state;
 			animParams.method = method;
@@ -102,12 +101,7 @@ public class AnimationAsset : MonoBehaviour
 	private void initAnimator()
 	{
 		m_Animator = GetComponent<Animator>();
-		RuntimeAnimatorController con = m_Animator.runtimeAnimatorController;
-		
-		AnimationClip[] con1 = con.animationClips;
-		m_ArrayAnimationClips = new AnimationClip[con1.Length];
-		
-		m_ArrayAnimationClips = con1;
+		m_ArrayAnimationClips = m_Animator.runtimeAnimatorController.animationClips;
 	}
 
 	public void onComplete(AnimationState state)

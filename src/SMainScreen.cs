@@ -89,8 +89,7 @@ public class SMainScreen : MonoBehaviour {
 
 		m_BtnLanguage.GetComponent<Image>().sprite = Resources.Load<Sprite> ("images/MainMenu/" + lange);
 		// The button's current sprite state is copied so that only the pressed sprite changes.
-		SpriteState ss = new SpriteState();
-		ss = m_BtnLanguage.GetComponent<Button>().spriteState;
+		SpriteState ss = m_BtnLanguage.GetComponent<Button>().spriteState;
 		ss.pressedSprite = Resources.Load<Sprite> ("images/MainMenu/" + lange + "_tapped");
 		m_BtnLanguage.GetComponent<Button>().spriteState = ss;
 	}

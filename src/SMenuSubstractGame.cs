@@ -503,13 +503,11 @@ public class SMenuSubstractGame : MonoBehaviour
 
         if (correct)
         {
-            string goodanswer = SUtils.GetInstance().getStringFromXml("goodanswer");
-            m_TxtMessageResult.text = goodanswer;
+            m_TxtMessageResult.text = SUtils.GetInstance().getStringFromXml("goodanswer");
         }
         else
         {
-            string wronganswer = SUtils.GetInstance().getStringFromXml("wronganswer");
-            m_TxtMessageResult.text = wronganswer;
+            m_TxtMessageResult.text = SUtils.GetInstance().getStringFromXml("wronganswer");
         }
     }
 

@@ -116,7 +116,6 @@ public class SPlayGame : MonoBehaviour {
 	void Start ()
 	{
 		//INICIALIZACIÓN DE LISTAS
-		m_InvokeManager = SInvokeManager.GetInstance();
 		m_ListTerrains = new List<GameObject>();
 		m_ListParallax = new List<GameObject>();
 		m_ListParallax2 = new List<GameObject>();
@@ -897,8 +896,6 @@ public class SPlayGame : MonoBehaviour {
 
 	private void cameraNearBalloon() {
 		if (m_PermanentVariables.world == WorldType.WT_ISLANDS) {
-			Vector3 dirCam = m_Player.transform.position-Camera.main.transform.position;
-			Quaternion camRot = Quaternion.LookRotation(new Vector3(dirCam.x,dirCam.y+5f,dirCam.z));
 			Vector3 camTarget = new Vector3(Camera.main.transform.position.x-3f,6f,Camera.main.transform.position.z+6f);
 			iTween.MoveTo (Camera.main.gameObject,camTarget,4.5f);
 		}

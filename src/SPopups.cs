@@ -45,10 +45,8 @@ public class SPopups : MonoBehaviour
         // marks the popup touchable.
         m_IsPopupTouchable = false;
 
-        Vector3 popupPositionFoground = m_PopupPositionForeground;
-
-        m_Popup.transform.position = popupPositionFoground;
-        m_ImgFade.transform.position = popupPositionFoground;
+        m_Popup.transform.position = m_PopupPositionForeground;
+        m_ImgFade.transform.position = m_PopupPositionForeground;
 
         STweenManager.GetInstance().iTweenFadeTo(m_ImgFade, 0f, m_AlphaPopUp, m_TimeScale, this.gameObject, "showPopupComplete", null);
         iTween.ScaleTo(m_Popup, iTween.Hash("scale", m_ScalePopupOriginal, "time", m_TimeScale, "easeType", iTween.EaseType.easeInOutCubic));
@@ -63,10 +61,8 @@ public class SPopups : MonoBehaviour
         m_ParentObj = null;
         m_IsPopupTouchable = false;
 
-        Vector3 popupPositionFoground = m_PopupPositionForeground;
-
-        m_Popup.transform.position = popupPositionFoground;
-        m_ImgFade.transform.position = popupPositionFoground;
+        m_Popup.transform.position = m_PopupPositionForeground;
+        m_ImgFade.transform.position = m_PopupPositionForeground;
 
         STweenManager.GetInstance().iTweenFadeTo(m_ImgFade, 0f, m_AlphaPopUp, m_TimeScale, this.gameObject, "showPopupComplete", null);
         iTween.ScaleTo(m_Popup, iTween.Hash("scale", m_ScalePopupOriginal, "time", m_TimeScale, "easeType", iTween.EaseType.easeInOutCubic));
@@ -101,9 +97,8 @@ public class SPopups : MonoBehaviour
             // position.
             m_Popup.transform.localScale = Vector3.zero;
 
-            Vector3 popupPositionBehind = m_PopupPositionBackground;
-            m_Popup.transform.position = popupPositionBehind;
-            m_ImgFade.transform.position = popupPositionBehind;
+            m_Popup.transform.position = m_PopupPositionBackground;
+            m_ImgFade.transform.position = m_PopupPositionBackground;
 
             if (m_ParentObj != null)
             {

@@ -25,7 +25,7 @@ public class STransitionScene : MonoBehaviour
         // The landscape's editor position is the target; it is mirrored in x so the world position
         // of the mirror can be read, then put back, and the tween moves it from there to that
         // mirrored point.
-        Vector3 finalPos = new Vector3(m_Landscape.transform.localPosition.x ,m_Landscape.transform.localPosition.y ,m_Landscape.transform.localPosition.z);
+        Vector3 finalPos = m_Landscape.transform.localPosition;
         m_Landscape.transform.localPosition = new Vector3(m_Landscape.transform.localPosition.x * -1, m_Landscape.transform.localPosition.y, m_Landscape.transform.localPosition.z);
         Vector3 transformMove = m_Landscape.transform.position;
         m_Landscape.transform.localPosition = finalPos;

@@ -24,8 +24,7 @@ public class STutorial : MonoBehaviour
 
     void Awake()
     {
-        // size is computed but unused; the overlay maths uses the screen size in pixels instead.
-        Vector2 size = GetComponent<RectTransform>().rect.size;
+        // The overlay maths uses the screen size in pixels.
         m_Width = Screen.width;
         m_Height = Screen.height;
         m_Step = (TutorialStep)SPermanentGameVariables.GetInstance().tutorialStep;
@@ -86,8 +85,7 @@ public class STutorial : MonoBehaviour
             m_BoxUp.SetActive(true);
             m_BoxDown.SetActive(true);
        
-            Rect sizeObject = new Rect();
-            sizeObject = m_ObjectTouchable;            
+            Rect sizeObject = m_ObjectTouchable;
                        
             float left = sizeObject.x - sizeObject.width / 2;
             float widthLeft = left + m_Width/2;
