@@ -126,15 +126,15 @@ public class SLevelData : MonoBehaviour
     public Vector2 getRangeSubstract()
     {
         int auxIndex = 0;
-        // Before the game is finished the row is the current world; afterwards row 4 is used, so
-        // m_LevelData needs at least five rows.
+        // Before the game is finished the row is the current world; afterwards the last world's row
+        // is used, so m_LevelData needs a row for each of the five worlds.
         if(!SPermanentGameVariables.GetInstance().gameFinish )
         {
             auxIndex = (int)SPermanentGameVariables.GetInstance().world;
         }
         else
         {
-            auxIndex = 4;
+            auxIndex = (int)WorldType.WT_SNOW;
         }
         return m_LevelData[auxIndex].numberSubstract;
     }

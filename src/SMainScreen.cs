@@ -169,7 +169,7 @@ public class SMainScreen : MonoBehaviour {
 	public void tutorial(){
 		SSoundManager.GetInstance().playSoundFX(TypeSound.TS_CLICK);
 		SPermanentGameVariables.GetInstance ().tutorial = 2;
-		SPermanentGameVariables.GetInstance ().tutorialStep = 1;
+		SPermanentGameVariables.GetInstance ().tutorialStep = (int)TutorialStep.TS_PLAYGAME;
 		SScenesManager.GetInstance().PushScene(SceneNames.SN_TUTORIAL);
 	}
 

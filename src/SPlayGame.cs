@@ -480,7 +480,7 @@ public class SPlayGame : MonoBehaviour {
 				GameObject pre = Instantiate(m_ParallaxPrefabs2.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax2));
 				pre.SetActive(true);
 				pre.transform.SetParent(transform);
-				pre.transform.position = new Vector3(gObj.transform.position.x - 300.0f, gObj.transform.position.y, gObj.transform.position.z);
+				pre.transform.position = new Vector3(gObj.transform.position.x - width, gObj.transform.position.y, gObj.transform.position.z);
 
 				GameObject trigger = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 				trigger.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
@@ -552,7 +552,7 @@ public class SPlayGame : MonoBehaviour {
 				GameObject pre = Instantiate(m_ParallaxPrefabs.GetComponent<SParallaxBackground>().getParallax(m_NumberParallax));
 				pre.SetActive(true);
 				pre.transform.SetParent(transform);
-				pre.transform.position = new Vector3(gObj.transform.position.x - 300.0f, gObj.transform.position.y, gObj.transform.position.z);
+				pre.transform.position = new Vector3(gObj.transform.position.x - width, gObj.transform.position.y, gObj.transform.position.z);
 
 				GameObject trigger = Instantiate(Resources.Load<GameObject>("Prefabs/eliminarTerreno"));
 				trigger.GetComponent<STrigger>().m_Trigger.AddListener(OnTriggerEvent);
@@ -1150,9 +1150,7 @@ public class SPlayGame : MonoBehaviour {
 				//translation
 				object[] parameters = new object[]{m_ListBirds.Count - 1,indexRandomPrefab};
 				m_TweenManager.iTweenMoveTo(gObj,posBirdEnd,time,delay,"linear",this.gameObject,"onCompleteBird",parameters);
-				// This passes the number 3 as the bird type, and launchFxBird casts it back to
-				// TypeBird.
-				object[] parameterFx = new object[]{3};
+				object[] parameterFx = new object[]{TypeBird.TB_PAJARITO};
 				m_InvokeManager.invokeMethod(this.gameObject,"launchFxBird",delay,parameterFx);
 			}
 			else {
@@ -1210,12 +1208,8 @@ public class SPlayGame : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// parameters[0] may be a TypeBird or a plain int, so it is unboxed through int before the enum
-	/// cast.
-	/// </summary>
 	private void launchFxBird(object[] parameters) {
-		TypeBird type = (TypeBird)(int) parameters[0];
+		TypeBird type = (TypeBird) parameters[0];
 		TypeSound typeSound;
 		switch (type) {
 		case TypeBird.TB_GAVIOTA:
