@@ -1,9 +1,9 @@
 /*
  * Moves the main camera when m_Button is clicked. The click samples a cubic Bezier curve through
- * the four m_ArrayLerps points into p. Update then steers the camera every frame while turning it
- * toward m_ViewCamera: it glides toward m_PosCamera, or with m_isLerp it also jumps to the next
- * point of p every two seconds. Movement stops once the camera sits on the last point of p, or
- * without m_isLerp on m_PosCamera.
+ * the four m_ArrayLerps points into m_Points. Update then steers the camera every frame while
+ * turning it toward m_ViewCamera: it glides toward m_PosCamera, or with m_isLerp it also jumps to
+ * the next of m_Points every two seconds. Movement stops once the camera sits on the last of
+ * m_Points, or without m_isLerp on m_PosCamera.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,7 +14,7 @@ public class MoveCamera : MonoBehaviour
     public Button m_Button;
     public float m_SpeedPos,m_SpeedRot;
     public bool m_isLerp;
-    private Vector3[] p;
+    private Vector3[] m_Points;
 
     public Transform[] m_ArrayLerps;
     public float m_IterationsLerp;
@@ -26,8 +26,8 @@ public class MoveCamera : MonoBehaviour
     /// Each MoveCamera keeps its own index and two-second countdown; a click starts the index
     /// again.
     /// </summary>
-    private int pos;
-    private float timepos = 2f;
+    private int m_PointIndex;
+    private float m_TimeToNextPoint = 2f;
 
 
 	// Use this for initialization
@@ -44,13 +44,13 @@ public class MoveCamera : MonoBehaviour
     void bezierLine()
     {
         // With m_IterationsLerp = 10, f steps by 0.1 through 0 to 0.9, and the counter bound stops
-        // at p.Length even if float drift would allow another pass.
-        float timeCounter = 1.0f / m_IterationsLerp;
-        p = new Vector3[(int)m_IterationsLerp];
-        pos = 0;
-        int doubleTimesCounter = 0;
+        // at m_Points.Length even if float drift would allow another pass.
+        float step = 1.0f / m_IterationsLerp;
+        m_Points = new Vector3[(int)m_IterationsLerp];
+        m_PointIndex = 0;
+        int index = 0;
 
-        for (float f = 0.0f; f <= 1.0f && doubleTimesCounter < p.Length; f += timeCounter)
+        for (float f = 0.0f; f <= 1.0f && index < m_Points.Length; f += step)
         {
 
             // Three rounds of Lerp reduce the four control points to the single curve point at f.
@@ -63,11 +63,11 @@ public class MoveCamera : MonoBehaviour
 
             Vector3 t6 = Vector3.Lerp(t4, t5, f);
 
-            p[doubleTimesCounter] = t6;
+            m_Points[index] = t6;
 
-            Debug.Log("p " + p[doubleTimesCounter]);
+            Debug.Log("p " + m_Points[index]);
 
-            doubleTimesCounter++;
+            index++;
         }
         
         m_IsMovingCamera = true;
@@ -79,18 +79,18 @@ public class MoveCamera : MonoBehaviour
             float stepPos = m_SpeedPos * Time.deltaTime;
             float step = m_SpeedRot * Time.deltaTime;
 
-            timepos -= Time.deltaTime;
+            m_TimeToNextPoint -= Time.deltaTime;
 
             
             // Between jumps the else branch still runs, so in lerp mode the camera also glides
             // toward m_PosCamera.
-            if (m_isLerp && timepos <= 0)
+            if (m_isLerp && m_TimeToNextPoint <= 0)
             {
-                Debug.Log("p " + pos);
-                timepos = 2f;
-                // pos grows before indexing, so the first jump lands on p[1].
-                pos++;
-                m_Camera.transform.position =p[ pos];
+                Debug.Log("p " + m_PointIndex);
+                m_TimeToNextPoint = 2f;
+                // m_PointIndex grows before indexing, so the first jump lands on m_Points[1].
+                m_PointIndex++;
+                m_Camera.transform.position =m_Points[ m_PointIndex];
             }
             else
             {
@@ -101,7 +101,7 @@ public class MoveCamera : MonoBehaviour
             Vector3 newDir = Vector3.RotateTowards(m_Camera.transform.forward, targetDir, step, 0.0F);
             m_Camera.transform.rotation = Quaternion.LookRotation(newDir);
 
-            if ((m_isLerp ? p[p.Length - 1] : m_PosCamera.position) == m_Camera.transform.position)
+            if ((m_isLerp ? m_Points[m_Points.Length - 1] : m_PosCamera.position) == m_Camera.transform.position)
             {
                 m_IsMovingCamera = false;
                 Debug.Log("Pos: " + m_PosCamera.position + " Camera " + m_Camera.transform.position);
