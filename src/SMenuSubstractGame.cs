@@ -47,7 +47,7 @@ public class SMenuSubstractGame : MonoBehaviour
 
     private Vector3[]   m_ArrayBagsPosInitial;
 
-    private int         m_IntBoxSubstract;
+    private int         m_NumberToSubstract;
     private bool        m_NotPossibleResult;
 
     private SPlayVariables m_VariablesGame;
@@ -87,7 +87,7 @@ public class SMenuSubstractGame : MonoBehaviour
     /// </summary>
     private List<int> getNumberToBags()
     {
-        if (m_IntBoxSubstract == 0)
+        if (m_NumberToSubstract == 0)
             Debug.LogWarning("Number To Substract not assign");
 
         List<int> list = new List<int>();
@@ -111,7 +111,7 @@ public class SMenuSubstractGame : MonoBehaviour
             // per recipe.
             int random = Random.Range(0, (int)AlgoNumbers.AN_TOTAL);
 
-            int originalNumber = m_IntBoxSubstract;
+            int originalNumber = m_NumberToSubstract;
 
             int number1 = 0;
             int number2 = 0;
@@ -195,12 +195,12 @@ public class SMenuSubstractGame : MonoBehaviour
 
                 // Copies the loop index so each listener keeps its own bag index instead of the
                 // final value of i.
-                int iterator = i;
+                int bagIndex = i;
                 // Clears listeners from the previous round so one tap does not subtract twice.
                 m_ListBags[i].onClick.RemoveAllListeners();
                 // The value is read back from the label at click time, so the label text must stay
                 // a plain integer.
-                m_ListBags[i].onClick.AddListener(() => substractBags(int.Parse(number.text), iterator));
+                m_ListBags[i].onClick.AddListener(() => substractBags(int.Parse(number.text), bagIndex));
 
                 listCount++;
             }
@@ -244,15 +244,15 @@ public class SMenuSubstractGame : MonoBehaviour
 
         STweenManager.GetInstance().iTweenMoveTo(m_ListBags[id].gameObject, new Vector3(pos.x, -100, pos.z), m_VariablesGame.m_TimeDownBag, 0.0f, "easeInCubic");
 
-        int prevNumber = m_IntBoxSubstract;
+        int prevNumber = m_NumberToSubstract;
 
-        m_IntBoxSubstract -= number;
+        m_NumberToSubstract -= number;
 
         setResult(number, prevNumber);
 
         // At zero or below there is nothing left to reach, so the search is skipped and
         // m_NotPossibleResult is left as it was.
-        if (m_IntBoxSubstract > 0)
+        if (m_NumberToSubstract > 0)
             checkPossibleAnswerCorrect();
 
         STutorial tutorial = FindObjectOfType<STutorial>();
@@ -297,11 +297,11 @@ public class SMenuSubstractGame : MonoBehaviour
                 int one = int.Parse(m_ListBags[i].GetComponentInChildren<Text>().text);
                 total = one;
 
-                if (total == m_IntBoxSubstract)
+                if (total == m_NumberToSubstract)
                 {
                     found = true;
                 }
-                else if (total < m_IntBoxSubstract)
+                else if (total < m_NumberToSubstract)
                 {
                     for (int j = i + 1; j < count; ++j)
                     {
@@ -310,11 +310,11 @@ public class SMenuSubstractGame : MonoBehaviour
                             int two = int.Parse(m_ListBags[j].GetComponentInChildren<Text>().text);
 
                             total = one + two;
-                            if (total == m_IntBoxSubstract)
+                            if (total == m_NumberToSubstract)
                             {
                                 found = true;
                             }
-                            else if (total < m_IntBoxSubstract)
+                            else if (total < m_NumberToSubstract)
                             {
                                 for (int k = j + 1; k < count; ++k)
                                 {
@@ -323,12 +323,12 @@ public class SMenuSubstractGame : MonoBehaviour
                                         int three = int.Parse(m_ListBags[k].GetComponentInChildren<Text>().text);
 
                                         total = one + two + three;
-                                        if (total == m_IntBoxSubstract)
+                                        if (total == m_NumberToSubstract)
                                         {
                                             found = true;
 
                                         }
-                                        else if (total < m_IntBoxSubstract)
+                                        else if (total < m_NumberToSubstract)
                                         {
                                             for (int l = k + 1; l < count; ++l)
                                             {
@@ -337,7 +337,7 @@ public class SMenuSubstractGame : MonoBehaviour
                                                     int four = int.Parse(m_ListBags[l].GetComponentInChildren<Text>().text);
 
                                                     total = one + two + three + four;
-                                                    if (total == m_IntBoxSubstract)
+                                                    if (total == m_NumberToSubstract)
                                                     {
                                                         found = true;
 
@@ -369,7 +369,7 @@ public class SMenuSubstractGame : MonoBehaviour
         }
 
         // Only sets the flag; it is never cleared here, so callers reset it through
-        // setPossibleResult between rounds.
+        // setNotPossibleResult between rounds.
         if (!found)
         {
             Debug.Log("No quedan numeros");
@@ -394,12 +394,12 @@ public class SMenuSubstractGame : MonoBehaviour
         m_VariablesGame = variables;
     }
 
-    public bool getPossibleResult()
+    public bool getNotPossibleResult()
     {
         return m_NotPossibleResult;
     }
 
-    public void setPossibleResult(bool enable)
+    public void setNotPossibleResult(bool enable)
     {
         m_NotPossibleResult = enable;
     }
@@ -431,14 +431,14 @@ public class SMenuSubstractGame : MonoBehaviour
         STutorial tutorial = FindObjectOfType<STutorial>();
         if (SPermanentGameVariables.GetInstance().tutorial > 0 && tutorial.isActivePlayGame())
         {
-            m_IntBoxSubstract = 9;
+            m_NumberToSubstract = 9;
         }
         else
         {
             Vector2 range = FindObjectOfType<SLevelData>().getRangeSubstract();
             // The int overload excludes range.y, so the target falls between range.x and range.y -
             // 1.
-            m_IntBoxSubstract = Random.Range((int)range.x, (int)range.y);   
+            m_NumberToSubstract = Random.Range((int)range.x, (int)range.y);   
         }
 
         interactableButtons(true);
@@ -450,7 +450,7 @@ public class SMenuSubstractGame : MonoBehaviour
 
     public int getNumberToSubstract()
     {
-        return m_IntBoxSubstract;
+        return m_NumberToSubstract;
     }
 
     public void initBags()
@@ -517,7 +517,7 @@ public class SMenuSubstractGame : MonoBehaviour
 
         string erase = SUtils.GetInstance().getStringFromXml("erase");
         string kilos = SUtils.GetInstance().getStringFromXml("kilos");
-        m_TxtNumberSubstract.text = erase + " " + m_IntBoxSubstract.ToString() + " " + kilos;
+        m_TxtNumberSubstract.text = erase + " " + m_NumberToSubstract.ToString() + " " + kilos;
     }
 
     /// <summary>
@@ -529,23 +529,23 @@ public class SMenuSubstractGame : MonoBehaviour
         if (m_TxtResult1.text == string.Empty)
         {
             m_TxtResult1.gameObject.SetActive(true);
-            m_TxtResult1.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_IntBoxSubstract.ToString();
+            m_TxtResult1.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_NumberToSubstract.ToString();
         }
         else if (m_TxtResult2.text == string.Empty)
         {
             m_TxtResult2.gameObject.SetActive(true);
-            m_TxtResult2.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_IntBoxSubstract.ToString();
+            m_TxtResult2.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_NumberToSubstract.ToString();
         }
         else if (m_TxtResult3.text == string.Empty)
         {
             m_TxtResult3.gameObject.SetActive(true);
-            m_TxtResult3.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_IntBoxSubstract.ToString();
+            m_TxtResult3.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_NumberToSubstract.ToString();
         }
         else
         {
             m_TxtResult1.text = m_TxtResult2.text;
             m_TxtResult2.text = m_TxtResult3.text;
-            m_TxtResult3.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_IntBoxSubstract.ToString();
+            m_TxtResult3.text = prevNumber.ToString() + " - " + number.ToString() + " = " + m_NumberToSubstract.ToString();
         }
 
     }

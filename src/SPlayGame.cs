@@ -1417,11 +1417,11 @@ public class SPlayGame : MonoBehaviour {
 					}
 				}
 			}
-			else if(m_ScriptMenuSubstract.getPossibleResult()) {
+			else if(m_ScriptMenuSubstract.getNotPossibleResult()) {
 				/*LAUNCH SUBSTRACT RESULT WRONG - EQUIVOCADO RESTAR***************************************/
 				m_State = GameState.GS_IDLE;
 				m_InvokeManager.invokeMethod(this.gameObject,"substractDisappear",m_VariablesGame.m_TimeMenuSubstractDissapear);
-				m_ScriptMenuSubstract.setPossibleResult(false); //RESTABLECER VALOR POSIBLE
+				m_ScriptMenuSubstract.setNotPossibleResult(false); //RESTABLECER VALOR POSIBLE
 				//CAMBIAR COLOR BURBUJAS
 				m_ScriptMenuSubstract.changeColorBags(Color.red);
 				m_ScriptMenuSubstract.setSprite(SMenuSubstractGame.TypeSprite.TS_POCOYO_SADNESS);
