@@ -43,11 +43,11 @@ public class SDragComponent : MonoBehaviour
         // The half-width of the travel is the starting distance from the background's centre, so
         // the limits are symmetric: background x 400 and object x 250 give 250 to 550. They are
         // computed once and don't follow later moves.
-        float auxMediumObject  = Mathf.Abs(m_BackgroundToDrag.transform.position.x - m_ObjectToDrag.transform.position.x)  ;
-        float limitLeft = m_BackgroundToDrag.transform.position.x - auxMediumObject;
-        float limitRigh = m_BackgroundToDrag.transform.position.x + auxMediumObject;
+        float halfRange  = Mathf.Abs(m_BackgroundToDrag.transform.position.x - m_ObjectToDrag.transform.position.x)  ;
+        float limitLeft = m_BackgroundToDrag.transform.position.x - halfRange;
+        float limitRight = m_BackgroundToDrag.transform.position.x + halfRange;
         m_LimitDraggableObject[0] = limitLeft;
-        m_LimitDraggableObject[1] = limitRigh;
+        m_LimitDraggableObject[1] = limitRight;
 
         m_LimitAutoPositioning = new float[2];
 
@@ -64,26 +64,26 @@ public class SDragComponent : MonoBehaviour
     public void endDrag(BaseEventData baseEvent)
     {
         // Pointer x is in screen pixels and is compared directly with the stored x limits.
-        Vector3 objectPosition  =Input.mousePosition;
+        Vector3 pointerPosition  =Input.mousePosition;
 	    //Object moved on the left side
-        if( objectPosition.x <   m_LimitAutoPositioning[0] )
+        if( pointerPosition.x <   m_LimitAutoPositioning[0] )
         {
             m_ObjectToDrag.transform.position = new Vector3(m_LimitDraggableObject[0], m_ObjectToDrag.transform.position.y, m_ObjectToDrag.transform.position.z);
         }
         //Object move on the right side
-        else if ( objectPosition.x >=  m_LimitAutoPositioning[1] )
+        else if ( pointerPosition.x >=  m_LimitAutoPositioning[1] )
         {
             m_ObjectToDrag.transform.position = new Vector3(m_LimitDraggableObject[1], m_ObjectToDrag.transform.position.y, m_ObjectToDrag.transform.position.z);
         }
     }
     public void drag(BaseEventData baseEvent)
     {
-        Vector3 objectPosition = Input.mousePosition;
+        Vector3 pointerPosition = Input.mousePosition;
         // Outside the range (left, right] the object stays where it last was instead of moving to
         // the limit.
-        if ( objectPosition.x > m_LimitDraggableObject[0] && objectPosition.x <= m_LimitDraggableObject[1])
+        if ( pointerPosition.x > m_LimitDraggableObject[0] && pointerPosition.x <= m_LimitDraggableObject[1])
         {
-            m_ObjectToDrag.transform.position = new Vector3(objectPosition.x, m_ObjectToDrag.transform.position.y, m_ObjectToDrag.transform.position.z);
+            m_ObjectToDrag.transform.position = new Vector3(pointerPosition.x, m_ObjectToDrag.transform.position.y, m_ObjectToDrag.transform.position.z);
         }
     }
 }

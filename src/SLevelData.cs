@@ -125,25 +125,25 @@ public class SLevelData : MonoBehaviour
     }
     public Vector2 getRangeSubstract()
     {
-        int auxIndex = 0;
+        int row = 0;
         // Before the game is finished the row is the current world; afterwards the last world's row
         // is used, so m_LevelData needs a row for each of the five worlds.
         if(!SPermanentGameVariables.GetInstance().gameFinish )
         {
-            auxIndex = (int)SPermanentGameVariables.GetInstance().world;
+            row = (int)SPermanentGameVariables.GetInstance().world;
         }
         else
         {
-            auxIndex = (int)WorldType.WT_SNOW;
+            row = (int)WorldType.WT_SNOW;
         }
-        return m_LevelData[auxIndex].numberSubstract;
+        return m_LevelData[row].numberSubstract;
     }
 
     public int[] getNumberBirds()
     {
         // Unlike getRangeSubstract, this row follows the world even after the game is finished.
-        int auxWorld = (int)SPermanentGameVariables.GetInstance().world;
-        return m_LevelData[auxWorld].typeBirds;
+        int world = (int)SPermanentGameVariables.GetInstance().world;
+        return m_LevelData[world].typeBirds;
     }
 
     public Vector2 getRangeLaunchBirds(int index)

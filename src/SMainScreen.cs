@@ -78,8 +78,8 @@ public class SMainScreen : MonoBehaviour {
 	/// the English logo, but the sprites are still loaded by the code itself.
 	/// </summary>
 	private void initLanguage(){
-		String lange = SUtils.GetInstance().getSystemLanguage();
-		if(lange=="es"){
+		String languageCode = SUtils.GetInstance().getSystemLanguage();
+		if(languageCode=="es"){
 			m_LogoSpanish.gameObject.SetActive(true);
 			m_LogoEnglish.gameObject.SetActive(false);
 		}else{
@@ -87,10 +87,10 @@ public class SMainScreen : MonoBehaviour {
 			m_LogoSpanish.gameObject.SetActive(false);
 		}
 
-		m_BtnLanguage.GetComponent<Image>().sprite = Resources.Load<Sprite> ("images/MainMenu/" + lange);
+		m_BtnLanguage.GetComponent<Image>().sprite = Resources.Load<Sprite> ("images/MainMenu/" + languageCode);
 		// The button's current sprite state is copied so that only the pressed sprite changes.
 		SpriteState ss = m_BtnLanguage.GetComponent<Button>().spriteState;
-		ss.pressedSprite = Resources.Load<Sprite> ("images/MainMenu/" + lange + "_tapped");
+		ss.pressedSprite = Resources.Load<Sprite> ("images/MainMenu/" + languageCode + "_tapped");
 		m_BtnLanguage.GetComponent<Button>().spriteState = ss;
 	}
 

@@ -25,7 +25,7 @@ public class SMapRotate : MonoBehaviour
     public float m_CreatePoints = 7f;
 
     private float m_DegreesTotal;
-    private float zAngle;
+    private float m_LastPointAngle;
     private bool m_IsActive;
     private List<GameObject> m_ListPoints;
 
@@ -95,7 +95,7 @@ public class SMapRotate : MonoBehaviour
 
 
         // Resetting the last mark lets dots restart from the restored angle on the next run.
-        zAngle = 0;
+        m_LastPointAngle = 0;
 
 
         if (m_ListPoints != null)
@@ -110,14 +110,14 @@ public class SMapRotate : MonoBehaviour
 
     void paintPoints()
     {
-        GameObject auxObj = GameObject.Instantiate(m_Points);
+        GameObject point = GameObject.Instantiate(m_Points);
         // Each dot is parented to the map, so it turns with it and the dots trace the path
         // covered.
-        auxObj.transform.SetParent(m_Map.transform);
-        auxObj.transform.position = m_Points.transform.position;
-        auxObj.transform.localScale = m_Points.transform.localScale;
-        auxObj.GetComponent<Image>().enabled = true;
-        m_ListPoints.Add(auxObj);
+        point.transform.SetParent(m_Map.transform);
+        point.transform.position = m_Points.transform.position;
+        point.transform.localScale = m_Points.transform.localScale;
+        point.GetComponent<Image>().enabled = true;
+        m_ListPoints.Add(point);
     }
 
     // Update is called once per frame
@@ -128,9 +128,9 @@ public class SMapRotate : MonoBehaviour
            
             // Compares the map's current euler z with the angle at the last dot, across the wrap
             // at 360: with m_CreatePoints 7, dots appear at about 7, 14 and 21 degrees.
-            if ((m_Map.transform.rotation.eulerAngles.z - zAngle + 360f) % 360f >= m_CreatePoints)
+            if ((m_Map.transform.rotation.eulerAngles.z - m_LastPointAngle + 360f) % 360f >= m_CreatePoints)
             {
-                zAngle = m_Map.transform.rotation.eulerAngles.z;
+                m_LastPointAngle = m_Map.transform.rotation.eulerAngles.z;
                 paintPoints();
             }
         }

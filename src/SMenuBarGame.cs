@@ -53,19 +53,19 @@ public class SMenuBarGame : MonoBehaviour {
 	public void setRecord(int distance){
 		if(distance > 0){
 			int startMeters = m_Variables.getDistanceBalloon();
-			int division = 0;
+			int recordWorld = 0;
 			// The world index is record / world length, with 900 added for every world except the
 			// first, less the five worlds of the first pass once the game is finished. Example:
 			// prefab 100, 10 prefabs, record 2500 in the forest gives (2500+900)/1000 = 3.
 			if (SPermanentGameVariables.GetInstance ().world == WorldType.WT_POCOYOWORLD && !SPermanentGameVariables.GetInstance ().gameFinish) {
-				division = distance / (m_SizePrefab * m_NumPrefabs);
+				recordWorld = distance / (m_SizePrefab * m_NumPrefabs);
 			} else {
-				division = (distance + 900) / (m_SizePrefab * m_NumPrefabs) - (SPermanentGameVariables.GetInstance ().gameFinish ? 5 : 0);
+				recordWorld = (distance + 900) / (m_SizePrefab * m_NumPrefabs) - (SPermanentGameVariables.GetInstance ().gameFinish ? 5 : 0);
 			}
 			int distanceToRecord = distance - startMeters;
 
 			int distanceBar = 0;
-			if ((int)SPermanentGameVariables.GetInstance ().world == division) {
+			if ((int)SPermanentGameVariables.GetInstance ().world == recordWorld) {
 				// Integer math: multiplying before dividing keeps precision. With a bar of 620,
 				// 500 m past the start gives 500*620/1000 = 310.
 				distanceBar = distanceToRecord * (int)m_BarWidth / (m_SizePrefab * m_NumPrefabs);
@@ -85,11 +85,11 @@ public class SMenuBarGame : MonoBehaviour {
 	private void setDistance(float distance){
 		m_Distance.text = ((int)distance).ToString();
 		int startMeters = m_Variables.getDistanceBalloon();
-		float distanceToRecord = distance - startMeters;
+		float distanceInWorld = distance - startMeters;
 		// The balloon moves only once it is more than 10 m past the world's start, so it stays put
 		// before that.
-		if (distanceToRecord > 10f) {	
-			float distanceBar = distanceToRecord * m_BarWidth / (m_SizePrefab * m_NumPrefabs);
+		if (distanceInWorld > 10f) {	
+			float distanceBar = distanceInWorld * m_BarWidth / (m_SizePrefab * m_NumPrefabs);
 			m_Balloon.transform.localPosition = new Vector3 (m_InitialPosition + distanceBar, m_Balloon.transform.localPosition.y, m_Balloon.transform.localPosition.z);
 		}
 	}

@@ -88,9 +88,9 @@ public class SMenuPhotoGame : MonoBehaviour {
 		if (SPermanentGameVariables.GetInstance ().tutorial > 0 && tutorial.isActivePlayGame()) {
 			random = 0;
 		} else {					
-			int[] randoms = dataLevel.getSpriteBirdRarity(rarity);
+			int[] spritesOfRarity = dataLevel.getSpriteBirdRarity(rarity);
 			// One entry of the rarity table, used as the index in the bird arrays.
-			random = randoms[UnityEngine.Random.Range (0, randoms.Length)];		
+			random = spritesOfRarity[UnityEngine.Random.Range (0, spritesOfRarity.Length)];		
 		}
 		switch (type) {
 		case TypeBird.TB_PAJARITO:

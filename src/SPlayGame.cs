@@ -878,18 +878,18 @@ public class SPlayGame : MonoBehaviour {
 		int score_money = 0;
 		score_money += score_distance;
 		//FOTOS
-		int val2 = m_PermanentVariables.goodPhoto * m_LevelData.getGoodPhotoMoney();
-		int val3 = m_PermanentVariables.doublePhoto * m_LevelData.getDoublePhotoMoney();
+		int goodPhotoMoney = m_PermanentVariables.goodPhoto * m_LevelData.getGoodPhotoMoney();
+		int doublePhotoMoney = m_PermanentVariables.doublePhoto * m_LevelData.getDoublePhotoMoney();
 		//ACTUALIZACIÓN DE MEJORAS - CÁMARA
-		int s = val2+val3;
+		int photoMoney = goodPhotoMoney+doublePhotoMoney;
 		// The camera upgrade adds a percentage bonus to photo money only, truncated as an integer.
-		// Example: s 90 with cameraUpgrade 15 gives a1 13 and s 103.
-		int a1 = s * m_PermanentVariables.cameraUpgrade / 100;
-		s += a1;
-		score_money += s;
+		// Example: photoMoney 90 with cameraUpgrade 15 gives cameraBonus 13 and photoMoney 103.
+		int cameraBonus = photoMoney * m_PermanentVariables.cameraUpgrade / 100;
+		photoMoney += cameraBonus;
+		score_money += photoMoney;
 		//ACIERTOS
-		int val4 = m_PermanentVariables.substracts * m_LevelData.getSubstractMoney();
-		score_money += val4;
+		int substractMoney = m_PermanentVariables.substracts * m_LevelData.getSubstractMoney();
+		score_money += substractMoney;
 		//SET VARIABLES
 		m_PermanentVariables.money = score_money;
 	}
@@ -1558,9 +1558,9 @@ public class SPlayGame : MonoBehaviour {
 								m_State = GameState.GS_IDLE;
 							
 								//BIRD UNCOLLISION
-								BirdAsset bA = m_ListBirds[idBird];
-								bA.collision = true;
-								m_ListBirds[idBird] = bA;
+								BirdAsset birdAsset = m_ListBirds[idBird];
+								birdAsset.collision = true;
+								m_ListBirds[idBird] = birdAsset;
 							}
 						}
 					}
@@ -1601,12 +1601,12 @@ public class SPlayGame : MonoBehaviour {
 							//SONIDO
 							m_SoundManager.playSoundFX(TypeSound.TS_PHOTO_OK);
 							//BIRD UNCOLLISION
-							BirdAsset bA = m_ListBirds[idsBirds[0]];
-							bA.collision = true;
-							m_ListBirds[idsBirds[0]] = bA;
-							bA = m_ListBirds[idsBirds[1]];
-							bA.collision = true;
-							m_ListBirds[idsBirds[1]] = bA;
+							BirdAsset birdAsset = m_ListBirds[idsBirds[0]];
+							birdAsset.collision = true;
+							m_ListBirds[idsBirds[0]] = birdAsset;
+							birdAsset = m_ListBirds[idsBirds[1]];
+							birdAsset.collision = true;
+							m_ListBirds[idsBirds[1]] = birdAsset;
 						}
 					}
 					else { //SOLO NUBES O CIELO ****************************

@@ -56,19 +56,19 @@ public class SRecount : MonoBehaviour
 
             Vector2 size = m_Workshop.GetComponent<RectTransform>().rect.size;
 
-            RectTransform canvastx = m_Canvas.GetComponent<RectTransform>();
+            RectTransform rectCanvas = m_Canvas.GetComponent<RectTransform>();
 
             // Viewport coordinates run 0..1 with the origin at the bottom left; multiplying by the
             // canvas size and subtracting half moves the origin to the canvas centre, which is
             // what STutorial.boxClicked expects. Example: x 0.75 on an 800 wide canvas gives 200.
-            Vector2 playerPosCanvasPerc = Camera.main.WorldToViewportPoint(position);
+            Vector2 viewportPosition = Camera.main.WorldToViewportPoint(position);
 
-            Vector2 playerPosCanvasSize = new Vector2(((playerPosCanvasPerc.x * canvastx.sizeDelta.x) - (canvastx.sizeDelta.x * 0.5f)),
-                                                     ((playerPosCanvasPerc.y * canvastx.sizeDelta.y) - (canvastx.sizeDelta.y * 0.5f)));
+            Vector2 canvasPosition = new Vector2(((viewportPosition.x * rectCanvas.sizeDelta.x) - (rectCanvas.sizeDelta.x * 0.5f)),
+                                                ((viewportPosition.y * rectCanvas.sizeDelta.y) - (rectCanvas.sizeDelta.y * 0.5f)));
 
             // The rect passed here holds the centre and the size, not a corner; boxClicked
             // subtracts half the width and height itself.
-            m_Tutorial.GetComponent<STutorial>().touchableObject(new Rect(playerPosCanvasSize.x,playerPosCanvasSize.y,size.x,size.y));
+            m_Tutorial.GetComponent<STutorial>().touchableObject(new Rect(canvasPosition.x,canvasPosition.y,size.x,size.y));
             m_Tutorial.GetComponent<STutorial>().nextStep();
         }
         else

@@ -19,14 +19,14 @@ public class SSkillsGame : MonoBehaviour
     private Image m_Icon;
     private Text m_Price;
     private int m_Level;
-    private SLevelData m_SkillMoney;
+    private SLevelData m_LevelData;
 
 	void Awake () 
     {
         // The prefab needs children named Icon and PriceBox/Price; a missing one throws in Awake.
         m_Icon = transform.FindChild("Icon").GetComponent<Image>();
         m_Price = transform.Find("PriceBox").Find("Price").GetComponent<Text>();
-        m_SkillMoney = FindObjectOfType<SLevelData>();
+        m_LevelData = FindObjectOfType<SLevelData>();
     }
 	// Use this for initialization
 	void Start () 
@@ -72,7 +72,7 @@ public class SSkillsGame : MonoBehaviour
 
     private void setPrice()
     {
-        int price = m_SkillMoney.getPowerUpCoins(m_Level);
+        int price = m_LevelData.getPowerUpCoins(m_Level);
         // A price of zero or less keeps the previous text, so getPrice returns the old price.
         if (price > 0)
         {

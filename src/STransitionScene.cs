@@ -22,14 +22,14 @@ public class STransitionScene : MonoBehaviour
     void Start()
     {
         int world = (int)SPermanentGameVariables.GetInstance().world;
-        // The landscape's editor position is the target; it is mirrored in x so the world position
-        // of the mirror can be read, then put back, and the tween moves it from there to that
-        // mirrored point.
-        Vector3 finalPos = m_Landscape.transform.localPosition;
+        // The landscape moves from its editor position to its mirror in x: it is set there so the
+        // world position of the mirror can be read, then put back, and the tween moves it from there
+        // to that mirrored point.
+        Vector3 startPosition = m_Landscape.transform.localPosition;
         m_Landscape.transform.localPosition = new Vector3(m_Landscape.transform.localPosition.x * -1, m_Landscape.transform.localPosition.y, m_Landscape.transform.localPosition.z);
-        Vector3 transformMove = m_Landscape.transform.position;
-        m_Landscape.transform.localPosition = finalPos;
-        STweenManager.GetInstance().iTweenMoveTo(m_Landscape, transformMove, m_TimeTransition, 0.0f, "linear");
+        Vector3 mirroredPosition = m_Landscape.transform.position;
+        m_Landscape.transform.localPosition = startPosition;
+        STweenManager.GetInstance().iTweenMoveTo(m_Landscape, mirroredPosition, m_TimeTransition, 0.0f, "linear");
 
         // The world enum value indexes the sprite arrays and the name table, so each array must
         // list worlds in the enum's order; the name table has five entries.

@@ -85,9 +85,9 @@ public class STutorial : MonoBehaviour
             m_BoxUp.SetActive(true);
             m_BoxDown.SetActive(true);
        
-            Rect sizeObject = m_ObjectTouchable;
+            Rect target = m_ObjectTouchable;
                        
-            float left = sizeObject.x - sizeObject.width / 2;
+            float left = target.x - target.width / 2;
             float widthLeft = left + m_Width/2;
             if (widthLeft <= 0)
             {
@@ -99,7 +99,7 @@ public class STutorial : MonoBehaviour
                 m_BoxLeft.GetComponent<RectTransform>().sizeDelta = new Vector2(widthLeft,m_Height);
             }
 
-            float up = sizeObject.y + sizeObject.height / 2;
+            float up = target.y + target.height / 2;
             // Top box height is the distance from the target's top edge to the screen's top edge,
             // and it is only as wide as the target.
             float heightUp = m_Height / 2 - up;
@@ -109,12 +109,12 @@ public class STutorial : MonoBehaviour
             }
             else
             {
-                m_BoxUp.transform.localPosition = new Vector3(sizeObject.x, up + heightUp / 2, 0);
-                m_BoxUp.GetComponent<RectTransform>().sizeDelta = new Vector2(sizeObject.width, heightUp);
+                m_BoxUp.transform.localPosition = new Vector3(target.x, up + heightUp / 2, 0);
+                m_BoxUp.GetComponent<RectTransform>().sizeDelta = new Vector2(target.width, heightUp);
             }
 
-            float right = sizeObject.x + sizeObject.width / 2;
-            float widthRight = m_Width / 2 - (sizeObject.x + sizeObject.width / 2);
+            float right = target.x + target.width / 2;
+            float widthRight = m_Width / 2 - (target.x + target.width / 2);
             if (widthRight <= 0)
             {
                 m_BoxRight.SetActive(false);
@@ -125,7 +125,7 @@ public class STutorial : MonoBehaviour
                 m_BoxRight.GetComponent<RectTransform>().sizeDelta = new Vector2(widthRight, m_Height);
             }
 
-            float down = sizeObject.y - sizeObject.height / 2;
+            float down = target.y - target.height / 2;
             // Bottom box height is the distance from the target's bottom edge to the screen's
             // bottom edge.
             float heightDown = down + m_Height/2;
@@ -135,8 +135,8 @@ public class STutorial : MonoBehaviour
             }
             else
             {
-                m_BoxDown.transform.localPosition = new Vector3(sizeObject.x , down - heightDown / 2);
-                m_BoxDown.GetComponent<RectTransform>().sizeDelta = new Vector2(sizeObject.width, heightDown);
+                m_BoxDown.transform.localPosition = new Vector3(target.x , down - heightDown / 2);
+                m_BoxDown.GetComponent<RectTransform>().sizeDelta = new Vector2(target.width, heightDown);
 
             }
         }

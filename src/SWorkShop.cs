@@ -205,7 +205,7 @@ public class SWorkShop : MonoBehaviour
 
 	private void loadBirds()
 	{
-		int np = 40;
+		int numberPlaces = 40;
 		List<string> arrayBirds = m_Save.getBirds();
 		float size = 0f;
 		float height = 0f;
@@ -217,7 +217,7 @@ public class SWorkShop : MonoBehaviour
 			var rect = m_ContentBirdPictures.GetComponent<RectTransform>().rect;
 			size = rect.width;
 			posBird = size/1.5f;
-			height = np*posBird;
+			height = numberPlaces*posBird;
 		}
 		//Si hay dos columnas
 		else if(m_TypePicture == 2)
@@ -225,15 +225,15 @@ public class SWorkShop : MonoBehaviour
 			var rect = m_ContentBirdPictures.GetComponent<RectTransform>().rect;
 			size = rect.width/2;
 			posBird = size/1.5f;
-			height = (np/2f)*posBird;		
+			height = (numberPlaces/2f)*posBird;		
 		}
 
-		float my0 = 0f;
-		float mx0 = 0f;
+		float posY = 0f;
+		float posX = 0f;
 		m_ContentBirdPictures.GetComponent<RectTransform>().sizeDelta = new Vector2(0,height);
 
 		bool haveBird = false;
-		for(int i = 0;i < np;i++)
+		for(int i = 0;i < numberPlaces;i++)
 		{
 			Sprite sprBird = null;
 			if(checkBirdPicture(i+1, arrayBirds))
@@ -249,7 +249,7 @@ public class SWorkShop : MonoBehaviour
 
 			GameObject btnBird = Instantiate(m_BirdPicture);
 			btnBird.transform.SetParent(m_ContentBirdPictures.transform);
-			btnBird.transform.localPosition = new Vector3(mx0,my0,0);
+			btnBird.transform.localPosition = new Vector3(posX,posY,0);
 			btnBird.GetComponent<RectTransform>().sizeDelta = new Vector2(size,size);
 			btnBird.transform.localScale = new Vector3(1,1,1);
 
@@ -267,15 +267,15 @@ public class SWorkShop : MonoBehaviour
 
 
 			if(m_TypePicture == 1)
-				my0 = my0 - posBird;
+				posY = posY - posBird;
 			else if(m_TypePicture == 2)
 			{
 				if(i%2 == 0)
-					mx0 = mx0 + size;
+					posX = posX + size;
 				else
 				{
-					mx0 = 0f;
-					my0 = my0 - posBird;
+					posX = 0f;
+					posY = posY - posBird;
 				}
 			}
 		}
@@ -284,21 +284,21 @@ public class SWorkShop : MonoBehaviour
 	private string getNameBird(string bird)
 	{
 		int id = int.Parse(bird);
-		int cont = 10;
-		int idBird = (id-1)/cont;
-		int idRovito = (id-1) % cont;
-		switch(idBird)
+		int birdsPerType = 10;
+		int typeBird = (id-1)/birdsPerType;
+		int numberInType = (id-1) % birdsPerType;
+		switch(typeBird)
 		{
 		case 0:
-			return "seagull" + (idRovito+1);
+			return "seagull" + (numberInType+1);
 		case 1:
-			return "pajaroto" + (idRovito+1);
+			return "pajaroto" + (numberInType+1);
 		case 2:
-			return "pajarito" + (idRovito+1);
+			return "pajarito" + (numberInType+1);
 		case 3:
-			return "tucan" + (idRovito+1);
+			return "tucan" + (numberInType+1);
 		}
-		return "seagull" + (idRovito+1);
+		return "seagull" + (numberInType+1);
 	}
 
 	public void play()
