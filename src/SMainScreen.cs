@@ -162,7 +162,7 @@ public class SMainScreen : MonoBehaviour {
 		} else if(Application.platform.Equals (RuntimePlatform.IPhonePlayer)){
 			Application.OpenURL ("https://itunes.apple.com/es/artist/example-studio/id000000000?mt=8");
 		}else{
-			Application.OpenURL ("https://play.google.com/store/apps/developer?id=Example+Studio");;
+			Application.OpenURL ("https://play.google.com/store/apps/developer?id=Example+Studio");
 		}
 	}
 
